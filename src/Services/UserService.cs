@@ -1,9 +1,7 @@
-using CodeStage.AntiCheat.ObscuredTypes;
 using DG.Tweening;
 using EVL.Business;
 using EVL.Managers;
 using Melsatra.Data;
-using Plugins.Log;
 using SQLite4Unity3d;
 using System;
 using System.Collections.Generic;
@@ -11,7 +9,6 @@ using System.Collections.ObjectModel;
 using System.Reflection;
 using UnityEngine;
 using Random = System.Random;
-using STORE = IMCache.Storage;
 
 namespace EVL.Services
 {
@@ -20,7 +17,7 @@ namespace EVL.Services
     /// separately. Code that takes two of these locks at once must always take them in the same
     /// order, or two threads can deadlock.
     /// </summary>
-    public class UserService
+    public partial class UserService
     {
         /// <summary>
         /// These public constants can be read from outside the class. Changing one affects every

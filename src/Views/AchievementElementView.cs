@@ -85,10 +85,11 @@ namespace EVL.Views {
         public void OnRewardButtonClick() {
             if (UserService.CanCollectUserAchievementReward(UserAchievement)) {
                 int rewardAmount = UserAchievement.Achievement.RewardAmount;
+                string rewardType = UserAchievement.Achievement.RewardType;
                 // The currency is credited only when the gem effect completes. The reward is
                 // marked collected immediately below, so a second tap fails the check.
                 EffectManager.UIPopGemEffect(RewardButton.transform.position, rewardAmount, () => {
-                    UserService.EarnCurrency(UserAchievement.Achievement.RewardType, rewardAmount);
+                    UserService.EarnCurrency(rewardType, rewardAmount);
                     UserService.UpdateStatsAction("AchievementGems", rewardAmount);
                 });
                 UserService.CollectUserAchievementReward(UserAchievement);

@@ -42,9 +42,8 @@ namespace EVL.Views
             if (sufficientProduct!=null) {
                 List.Add(CreateElementView(sufficientProduct, true));
             }
-            // When the sufficient pack is also the largest, it is listed twice: once marked best
-            // value and once not.
-            if (largestProduct!=null) {
+            // The largest pack is listed as well, unless it is the sufficient one already.
+            if (largestProduct!=null&&largestProduct!=sufficientProduct) {
                 List.Add(CreateElementView(largestProduct, false));
             }
             RefreshLanguage();

@@ -1,5 +1,4 @@
 using EVL.Business;
-using EVL.Utilities;
 using Melsatra;
 using UnityEngine;
 using UnityEngine.UI;

@@ -516,7 +516,8 @@ namespace EVL.Views
                 Melsatra.SC.TryResolve( out _AdcolonyService );
             }
 
-            _AdcolonyService.Configure();
+            if ( _AdcolonyService != null )
+                _AdcolonyService.Configure();
         }
 
         public void OnCheatAdColonyRequest()
@@ -526,7 +527,8 @@ namespace EVL.Views
                 Melsatra.SC.TryResolve( out _AdcolonyService );
             }
 
-            _AdcolonyService.RequestAd();
+            if ( _AdcolonyService != null )
+                _AdcolonyService.RequestAd();
         }
 
         public void OnCheatAdColonyPlay()
@@ -536,7 +538,8 @@ namespace EVL.Views
                 Melsatra.SC.TryResolve( out _AdcolonyService );
             }
 
-            _AdcolonyService.PlayVideo();
+            if ( _AdcolonyService != null )
+                _AdcolonyService.PlayVideo();
         }
 
         public override void Close( bool transition = true )

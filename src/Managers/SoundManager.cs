@@ -1,0 +1,49 @@
+using UnityEngine;
+
+namespace EVL.Managers
+{
+    /// <summary>
+    /// Plays the music and the button sounds at the volumes the settings give.
+    /// </summary>
+    public class SoundManager : MonoBehaviour
+    {
+        public AudioSource MusicSource;
+        public AudioSource SoundSource;
+        public AudioClip ButtonGeneralClip;
+        public AudioClip ButtonGemClip;
+        public AudioClip ButtonNegativeClip;
+        public AudioClip ButtonBuyClip;
+
+        public float MusicVolume
+        {
+            get { return MusicSource.volume; }
+            set { MusicSource.volume = value; }
+        }
+
+        public float SoundVolume
+        {
+            get { return SoundSource.volume; }
+            set { SoundSource.volume = value; }
+        }
+
+        public void PlayButtonGeneral()
+        {
+            SoundSource.PlayOneShot(ButtonGeneralClip);
+        }
+
+        public void PlayButtonGem()
+        {
+            SoundSource.PlayOneShot(ButtonGemClip);
+        }
+
+        public void PlayButtonNegative()
+        {
+            SoundSource.PlayOneShot(ButtonNegativeClip);
+        }
+
+        public void PlayButtonBuy()
+        {
+            SoundSource.PlayOneShot(ButtonBuyClip);
+        }
+    }
+}

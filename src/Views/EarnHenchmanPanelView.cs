@@ -1,0 +1,46 @@
+using UnityEngine.UI;
+using EVL.Business;
+
+namespace EVL.Views
+{
+    /// <summary>
+    /// Shows a henchman just gained. One owned already raises its skill instead, and the panel
+    /// names the skill and its new level.
+    /// </summary>
+    public class EarnHenchmanPanelView : BasePanelView
+    {
+        public Image HenchmanHead;
+        public Image HenchmanBody;
+        public Text HenchmanRankText;
+        public Text HenchmanNameText;
+        public Text SkillText;
+
+        private bool _skillRaised;
+        private string _abilityName;
+        private int _synergyLevel;
+
+        public UserHenchman UserHenchman { get; set; }
+
+        public void Init(UserHenchman userHenchman, bool skillRaised, string abilityName, int synergyLevel)
+        {
+            UserHenchman = userHenchman;
+            _skillRaised = skillRaised;
+            _abilityName = abilityName;
+            _synergyLevel = synergyLevel;
+            HenchmanHead.sprite = ViewManager.GetHeadSprite(UserHenchman.Henchman);
+            HenchmanBody.sprite = ViewManager.GetBodySprite(UserHenchman.Henchman);
+            CommonUIFunction.AdjustCharacterHead(HenchmanHead, 2f);
+            CommonUIFunction.AdjustCharacterBody(HenchmanBody, 2f);
+            HenchmanRankText.text = UserHenchman.Henchman.Rank.ToString();
+            SkillText.gameObject.SetActive(_skillRaised);
+            RefreshLanguage();
+        }
+
+        public override void RefreshLanguage()
+        {
+            HenchmanNameText.text = UserService.GetHenchmanText("Name", UserHenchman.HenchmanId);
+            SkillText.text = _abilityName + " " + UserService.GetUIText("LevelText") + " " + _synergyLevel;
+            base.RefreshLanguage();
+        }
+    }
+}
