@@ -12,31 +12,10 @@ using Xunit;
 namespace EVL.Tests {
     [Collection("Save")]
     public class StartTests {
-        private static string NewSaveFolder() {
-            return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-        }
-
-        // Starts the host's scene on the save folder and lets the loading screen end.
-        private static UserService StartGame(string saveFolder) {
-            Application.persistentDataPath = saveFolder;
-            PlayerPrefs.FilePath = Path.Combine(saveFolder, "prefs.json");
-            Host.Scene.Start();
-            EngineLoop.Run(ProjectRoot.LOADING_TIME + 0.5f);
-            return SC.Resolve<UserService>();
-        }
-
-        private static string Run(params string[] lines) {
-            var output = new StringWriter();
-            foreach (var line in lines) {
-                Host.Commands.Run(line, output);
-            }
-            return output.ToString();
-        }
-
         [Fact]
         public void NewSaveIsMadeFromTheScriptWithTheConfigTheJobsNeed() {
-            var saveFolder = NewSaveFolder();
-            var userService = StartGame(saveFolder);
+            var saveFolder = Game.NewSave();
+            var userService = Game.Start(saveFolder);
 
             Assert.True(File.Exists(Path.Combine(saveFolder, "evl.db")));
             foreach (var key in new[] { "GemTapCountMin", "GemTapCountMax", "IntelTapCountMin", "IntelTapCountMax", "QuestSelectHenchmanGem" }) {
@@ -54,15 +33,15 @@ namespace EVL.Tests {
 
         [Fact]
         public void SecondStartOnTheSameSaveFindsThePlayersState() {
-            var saveFolder = NewSaveFolder();
-            StartGame(saveFolder);
-            Assert.Equal("", Run("type InitGamePanelView PlayerNameText Ada", "tap InitGamePanelView OnMaleButtonClick",
+            var saveFolder = Game.NewSave();
+            Game.Start(saveFolder);
+            Assert.Equal("", Game.Run("type InitGamePanelView PlayerNameText Ada", "tap InitGamePanelView OnMaleButtonClick",
                 "tap InitGamePanelView OnConfirmButtonClick"));
             SC.Resolve<UserService>().EarnGem(25);
             var gems = SC.Resolve<UserService>().UserData.UserGem;
             EngineLoop.Broadcast("OnApplicationQuit");
 
-            var userService = StartGame(saveFolder);
+            var userService = Game.Start(saveFolder);
             Assert.True(userService.UserData.Inited);
             Assert.Equal("Ada", userService.UserPlayer.PlayerName);
             Assert.Equal(101, userService.UserPlayer.PlayerCharacterId);
@@ -72,19 +51,19 @@ namespace EVL.Tests {
 
         [Fact]
         public void OnlyAPaidPurchaseGrantsTheProductAndEitherWayPurchasingEnds() {
-            var userService = StartGame(NewSaveFolder());
+            var userService = Game.Start(Game.NewSave());
             var store = SC.Resolve<ViewManager>().StorePanelView;
             store.Show();
             store.Init();
             var product = store.List[0].StoreProduct;
             var gems = userService.UserData.UserGem;
 
-            Assert.Equal("", Run("tap CurrencyStoreElementView OnBuyButtonClick"));
+            Assert.Equal("", Game.Run("tap CurrencyStoreElementView OnBuyButtonClick"));
             Assert.Equal(gems, userService.UserData.UserGem);
             Assert.False(store.IsPurchasing);
 
             IAPService.PayNextPurchase = true;
-            Run("tap CurrencyStoreElementView OnBuyButtonClick");
+            Game.Run("tap CurrencyStoreElementView OnBuyButtonClick");
             Assert.Equal("Gem", product.ProductType);
             Assert.Equal(gems + (long)product.Amount, userService.UserData.UserGem);
             Assert.False(store.IsPurchasing);
@@ -92,8 +71,8 @@ namespace EVL.Tests {
 
         [Fact]
         public void CollectingAMailRemovesItAndOnlyItFromTheMailbox() {
-            var saveFolder = NewSaveFolder();
-            var userService = StartGame(saveFolder);
+            var saveFolder = Game.NewSave();
+            var userService = Game.Start(saveFolder);
             MailService.MailboxPath = Path.Combine(saveFolder, "mailbox.json");
             File.WriteAllText(MailService.MailboxPath, "[{\"MailId\":7,\"Message\":\"Gift\",\"RewardList\":[{\"RewardType\":\"gem\",\"RewardValue\":50}]},"
                 + "{\"MailId\":8,\"Message\":\"Coins\",\"RewardList\":[{\"RewardType\":\"coin\",\"RewardValue\":10}]}]");
@@ -102,7 +81,7 @@ namespace EVL.Tests {
             panel.Show();
             panel.Init();
 
-            Assert.Equal("", Run("tap ServerMailElementView OnRewardButtonClick"));
+            Assert.Equal("", Game.Run("tap ServerMailElementView OnRewardButtonClick"));
             List<MailInfo> mails = null;
             MailService.Instance.GetMailList(x => mails = x);
             MailService.MailboxPath = null;
