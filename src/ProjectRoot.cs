@@ -79,7 +79,7 @@ namespace EVL
 
         /// <summary>
         /// A new player is asked for a name; when the cloud holds a save, restoring it is offered
-        /// on top.
+        /// on top. A returning player collects the vault filled while away.
         /// </summary>
         private void EndLoading()
         {
@@ -92,6 +92,10 @@ namespace EVL
                     _ViewManager.CloudActionPanelView.Init(true, OnCloudRestoreAnswer);
                     _ViewManager.CloudActionPanelView.Show();
                 }
+            } else if (_UserService.UserData.OfflineVaultCoin > 0) {
+                _ViewManager.EarnCurrencyPanelView.Show();
+                _ViewManager.EarnCurrencyPanelView.Init("Coin", _UserService.UserData.OfflineVaultCoin, EVL.Views.EarnType.Others);
+                _UserService.CollectOfflineVaultCoin();
             }
         }
 

@@ -76,7 +76,9 @@ namespace Host
                 else if (field.FieldType == typeof(LayoutGroup) && view is BaseTogglePanelView)
                 {
                     var scrollRect = new GameObject("ScrollRect");
-                    scrollRect.transform.SetParent(view.transform, false);
+                    // A tab's list lies in its scroll: StockElementGrid in StockScroll.
+                    var scroll = fields.FirstOrDefault(x => x.Name == field.Name.Replace("ElementGrid", "Scroll"))?.GetValue(view) as GameObject;
+                    scrollRect.transform.SetParent(scroll != null ? scroll.transform : view.transform, false);
                     scrollRect.AddComponent<ToggleScrollRect>();
                     var grid = new GameObject(field.Name);
                     grid.transform.SetParent(scrollRect.transform, false);

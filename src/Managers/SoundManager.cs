@@ -14,6 +14,15 @@ namespace EVL.Managers
         public AudioClip ButtonNegativeClip;
         public AudioClip ButtonBuyClip;
 
+        /// <summary>
+        /// The saved volumes hold from the start; one never saved is 0.
+        /// </summary>
+        public void Start()
+        {
+            MusicVolume = PlayerPrefs.GetFloat("music_volume");
+            SoundVolume = PlayerPrefs.GetFloat("sound_volume");
+        }
+
         public float MusicVolume
         {
             get { return MusicSource.volume; }

@@ -315,7 +315,8 @@ namespace EVL.Services {
 
         #region User Data
         /// <summary>
-        /// The tap thresholds are not stored, so each load draws new ones.
+        /// The tap thresholds are not stored, so each load draws new ones; the fighting henchman is
+        /// the one whose saved action is a fight.
         /// </summary>
         [Preload] public UserData UserData {
             get {
@@ -323,6 +324,7 @@ namespace EVL.Services {
                     _UserData = UserDataDao.GetAll().First();
                     ResetGemTapCount();
                     ResetIntelTapCount();
+                    _UserData.FightingHenchman = UserHenchmanDict.Values.FirstOrDefault(x => x.ActionType == "Fight");
                 }
                 return _UserData;
             }

@@ -134,6 +134,18 @@ namespace EVL.Views {
             UserService.ActivePlayerSkill(BossTap);
             UserService.UpdateIntelTapCount();
             UserService.UpdateGemTapCount();
+            PopCurrency("Intel", UserService.UserPlayer.TriggerPopIntel);
+            PopCurrency("Gem", UserService.UserPlayer.TriggerPopGem);
+            UserService.UserPlayer.TriggerPopIntel = UserService.UserPlayer.TriggerPopGem = 0;
+        }
+
+        /// <summary>
+        /// A popped currency reaches the player when its pop ends.
+        /// </summary>
+        private void PopCurrency(string currencyType, int amount) {
+            if (amount > 0) {
+                EffectManager.UIPopGemEffect(LimitTapButton.transform.position, amount, () => UserService.EarnCurrency(currencyType, amount));
+            }
         }
 
         public void OnTapButtonPointerUp() {

@@ -28,6 +28,7 @@ namespace EVL.Views
 
             FemaleButton.gameObject.SetActive(true);
             FemaleHighlight.SetActive(false);
+            UpdateCanConfirm();
 
             // Puts keyboard focus on the name field so typing can begin immediately.
             EventSystem.current.SetSelectedGameObject(PlayerNameText.gameObject);
