@@ -66,7 +66,7 @@ CREATE TABLE event (event_id INTEGER PRIMARY KEY AUTOINCREMENT, name TEXT, start
 CREATE TABLE user_store_product_bundle (user_store_product_bundle_id INTEGER PRIMARY KEY AUTOINCREMENT, store_product_id INTEGER, remain_time INTEGER);
 
 -- Config
-INSERT INTO general_config (key, value) VALUES ('GemTapCountMin', 20), ('GemTapCountMax', 30), ('IntelTapCountMin', 5), ('IntelTapCountMax', 10), ('QuestSelectHenchmanGem', 10);
+INSERT INTO general_config (key, value) VALUES ('GemTapCountMin', 20), ('GemTapCountMax', 30), ('IntelTapCountMin', 5), ('IntelTapCountMax', 10), ('QuestSelectHenchmanGem', 10), ('IdleAnimationTime', 2);
 INSERT INTO initial_config (initial_coin, initial_gem, initial_intel, first_gacha_henchman_id, initial_mission_profit_count) VALUES (100, 50, 0, 1, 0);
 INSERT INTO rush_gem_config (max_period, gem_multiplier) VALUES (60, 0.1), (600, 0.05), (3600, 0.03), (86400, 0.02);
 
