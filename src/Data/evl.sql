@@ -82,7 +82,7 @@ INSERT INTO henchman_upgrade (growth_type, level, earn_coin, earn_intel, accurac
 ('Coin', 1, 5, 0, 0.5, 100, 5, 10, 'Coin', 0, 1), ('Coin', 2, 10, 0, 0.55, 120, 6, 12, 'Coin', 50, 1), ('Coin', 3, 20, 0, 0.6, 140, 7, 14, 'Coin', 150, 1), ('Coin', 4, 40, 0, 0.65, 160, 8, 16, 'Coin', 400, 1), ('Coin', 5, 80, 0, 0.7, 180, 9, 18, 'Coin', 1000, 1),
 ('Intel', 1, 0, 1, 0.6, 80, 4, 8, 'Coin', 0, 1), ('Intel', 2, 0, 2, 0.65, 95, 5, 10, 'Coin', 60, 1), ('Intel', 3, 0, 4, 0.7, 110, 6, 12, 'Coin', 180, 1), ('Intel', 4, 0, 8, 0.75, 125, 7, 14, 'Coin', 500, 1), ('Intel', 5, 0, 16, 0.8, 140, 8, 16, 'Coin', 1200, 1),
 ('Combat', 1, 0, 0, 0.4, 200, 15, 25, 'Coin', 0, 1), ('Combat', 2, 0, 0, 0.45, 240, 20, 32, 'Coin', 80, 1), ('Combat', 3, 0, 0, 0.5, 280, 26, 40, 'Coin', 240, 1), ('Combat', 4, 0, 0, 0.55, 320, 33, 50, 'Coin', 600, 1), ('Combat', 5, 0, 0, 0.6, 360, 40, 60, 'Coin', 1500, 1);
-INSERT INTO henchman_skill (henchman_skill_id, name, description, icon) VALUES (1, 'Iron Fist', '', 'skill_combat'), (2, 'Golden Touch', '', 'skill_coin'), (3, 'Sharp Eyes', '', 'skill_accuracy'), (4, 'War Cry', '', 'skill_health');
+INSERT INTO henchman_skill (henchman_skill_id, name, description, icon) VALUES (1, 'CombatUp', '', 'skill_combat'), (2, 'EarnBoostUp', '', 'skill_coin'), (3, 'AccuracyUp', '', 'skill_accuracy'), (4, 'HealthUp', '', 'skill_health');
 INSERT INTO henchman_skill_level (henchman_id, henchman_skill_id, display_skill_name, level, amount) VALUES
 (3, 1, 'Iron Fist', 1, 5), (3, 1, 'Iron Fist', 2, 10), (3, 1, 'Iron Fist', 3, 15), (3, 1, 'Iron Fist', 4, 20), (3, 1, 'Iron Fist', 5, 25),
 (4, 2, 'Golden Touch', 1, 5), (4, 2, 'Golden Touch', 2, 10), (4, 2, 'Golden Touch', 3, 15), (4, 2, 'Golden Touch', 4, 20), (4, 2, 'Golden Touch', 5, 25),

@@ -648,7 +648,7 @@ namespace EVL.Services {
 
         /// <summary>
         /// The skill of each active henchman raises, by its amount in percent, the henchmen of its
-        /// class up to its rank (the skill's icon names what it raises). The per-henchman
+        /// class up to its rank (the skill's name says what it raises). The per-henchman
         /// dictionaries hold these skills; of each group pair the underscored field is the
         /// decoration part and the plain one the buff part, and the modifiers read the sum.
         /// </summary>
@@ -659,8 +659,8 @@ namespace EVL.Services {
                 _accuracyUp = new Dictionary<int, float>();
                 _healthUp = new Dictionary<int, float>();
                 foreach (var owner in _ActiveHenchmanList.Where(x => x.HenchmanSkill != null && x.HenchmanSkillLevel != null)) {
-                    var modifierDict = owner.HenchmanSkill.Icon == "skill_coin" ? _earnBoostUp : owner.HenchmanSkill.Icon == "skill_combat" ? _combatUp
-                        : owner.HenchmanSkill.Icon == "skill_accuracy" ? _accuracyUp : _healthUp;
+                    var modifierDict = owner.HenchmanSkill.Name == "EarnBoostUp" ? _earnBoostUp : owner.HenchmanSkill.Name == "CombatUp" ? _combatUp
+                        : owner.HenchmanSkill.Name == "AccuracyUp" ? _accuracyUp : _healthUp;
                     foreach (var henchman in HenchmanDict.Values.Where(x => x.HenchmanType == owner.Henchman.HenchmanType && x.Rank <= owner.Henchman.Rank)) {
                         modifierDict[henchman.HenchmanId] = GetModifier(modifierDict, henchman.HenchmanId) + owner.HenchmanSkillLevel.Amount / 100f;
                     }
