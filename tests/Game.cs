@@ -3,6 +3,7 @@ using System.IO;
 using EVL.Managers;
 using EVL.Services;
 using Melsatra;
+using Microsoft.Data.Sqlite;
 using SQLite4Unity3d;
 using UnityEngine;
 
@@ -51,6 +52,18 @@ namespace EVL.Tests {
 
         public static ViewManager Views {
             get { return SC.Resolve<ViewManager>(); }
+        }
+
+        /// <summary>
+        /// One value read from the save on disk.
+        /// </summary>
+        public static string Row(string saveFolder, string sql) {
+            using (var connection = new SqliteConnection("Data Source=" + Path.Combine(saveFolder, "evl.db") + ";Pooling=False")) {
+                connection.Open();
+                var command = connection.CreateCommand();
+                command.CommandText = sql;
+                return Convert.ToString(command.ExecuteScalar());
+            }
         }
 
         /// <summary>

@@ -1,8 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
 using EVL.Services;
-using Microsoft.Data.Sqlite;
 using Xunit;
 
 namespace EVL.Tests {
@@ -20,12 +18,7 @@ namespace EVL.Tests {
         }
 
         private long Saved(string sql) {
-            using (var connection = new SqliteConnection("Data Source=" + Path.Combine(_save, "evl.db") + ";Pooling=False")) {
-                connection.Open();
-                var command = connection.CreateCommand();
-                command.CommandText = sql;
-                return Convert.ToInt64(command.ExecuteScalar());
-            }
+            return Convert.ToInt64(Game.Row(_save, sql));
         }
 
         private static string Play(params string[] lines) {

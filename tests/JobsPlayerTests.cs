@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using Melsatra;
-using Microsoft.Data.Sqlite;
 using UnityEngine;
 using Xunit;
 
@@ -18,16 +17,6 @@ namespace EVL.Tests {
             var save = Game.NewSave(new[] { "UPDATE user_data SET inited = 1" }.Concat(statements).ToArray());
             File.WriteAllText(Path.Combine(save, "prefs.json"), "{\"Strings\":{\"language\":\"EN\"}}");
             return save;
-        }
-
-        // One value from the save on disk.
-        private static string Row(string save, string sql) {
-            using (var connection = new SqliteConnection("Data Source=" + Path.Combine(save, "evl.db") + ";Pooling=False")) {
-                connection.Open();
-                var command = connection.CreateCommand();
-                command.CommandText = sql;
-                return Convert.ToString(command.ExecuteScalar());
-            }
         }
 
         private static bool[] Active(params GameObject[] all) {
@@ -47,8 +36,8 @@ namespace EVL.Tests {
 
             Assert.Equal("", output);
             // Thresholds of 20 to 30 taps pop one gem in 30 taps; of 5 to 10, three to six intel.
-            Assert.Equal("60|1", Row(save, "SELECT user_coin || '|' || user_gem FROM user_data"));
-            Assert.InRange(int.Parse(Row(save, "SELECT user_intel FROM user_data")), 3, 6);
+            Assert.Equal("60|1", Game.Row(save, "SELECT user_coin || '|' || user_gem FROM user_data"));
+            Assert.InRange(int.Parse(Game.Row(save, "SELECT user_intel FROM user_data")), 3, 6);
         }
 
         [Fact]
@@ -123,7 +112,7 @@ namespace EVL.Tests {
             Assert.Contains("SkillLevelText: <color=white>Lv.</color> 1", after);
             Assert.Contains("SkillDescriptionText: +10%", after);
             Assert.Contains("LotCountText: 3/11", after);
-            Assert.Equal("100|1", Row(save, "SELECT user_coin || '|' || level FROM user_data, user_player_skill WHERE player_skill_id = 301"));
+            Assert.Equal("100|1", Game.Row(save, "SELECT user_coin || '|' || level FROM user_data, user_player_skill WHERE player_skill_id = 301"));
             // Gold unlocks for the 100 coins left; Shady Bank's 1000 are out of reach.
             Assert.Equal(new[] { false, true }, Active(panel.StockNotice, panel.ResourceNotice));
 
@@ -135,7 +124,7 @@ namespace EVL.Tests {
 
             Assert.Equal("", Game.Run("tap BuyPlayerInvestmentPanelView OnCloseButtonClick"));
             Assert.True(userService.IsTutorialFinished("CloseBuyPlayerInvestmentPanel"));
-            Assert.Equal("Started", Row(save, "SELECT action_type FROM user_tutorial WHERE tutorial_name = 'StartQuestDialog'"));
+            Assert.Equal("Started", Game.Row(save, "SELECT action_type FROM user_tutorial WHERE tutorial_name = 'StartQuestDialog'"));
         }
 
         [Fact]
@@ -145,12 +134,12 @@ namespace EVL.Tests {
             Game.Start(save);
             // 0.5 coins a second for ten hours passes the cap of 1000 that skill 102 sets.
             Assert.Contains("AmountText: +1K", Game.Run("screen"));
-            Assert.Equal("1100|0", Row(save, "SELECT user_coin || '|' || offline_vault_coin FROM user_data"));
+            Assert.Equal("1100|0", Game.Row(save, "SELECT user_coin || '|' || offline_vault_coin FROM user_data"));
 
             EngineLoop.Broadcast("OnApplicationQuit");
             Game.Start(save);
             Assert.DoesNotContain("EarnCurrencyPanelView", Game.Run("screen"));
-            Assert.Equal("1100|0", Row(save, "SELECT user_coin || '|' || offline_vault_coin FROM user_data"));
+            Assert.Equal("1100|0", Game.Row(save, "SELECT user_coin || '|' || offline_vault_coin FROM user_data"));
         }
 
         [Fact]
@@ -162,7 +151,7 @@ namespace EVL.Tests {
             userService.SpendIntel(10);
             userService.EarnPhaseToken(5);
             userService.SpendPhaseToken(2);
-            Assert.Equal("20|3|30", Row(save, "SELECT user_intel || '|' || user_phase_token || '|' || value FROM user_data, user_quest_task WHERE quest_task_id = 2"));
+            Assert.Equal("20|3|30", Game.Row(save, "SELECT user_intel || '|' || user_phase_token || '|' || value FROM user_data, user_quest_task WHERE quest_task_id = 2"));
 
             // 5 coins every 10 s and 1 intel every 20 s.
             Assert.Equal(30f, userService.GetTotalEarnCoinPerMin());
@@ -171,7 +160,7 @@ namespace EVL.Tests {
             userService.CheckUpdateMaxProfit(500);
             userService.CheckUpdateMaxProfit(500);
             Assert.Single(userService.NewsRecordQueue);
-            Assert.Equal("500", Row(save, "SELECT max_player_investment_profit FROM user_stats"));
+            Assert.Equal("500", Game.Row(save, "SELECT max_player_investment_profit FROM user_stats"));
         }
 
         [Fact]

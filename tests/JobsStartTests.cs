@@ -4,7 +4,6 @@ using EVL.Business;
 using EVL.Managers;
 using EVL.Services;
 using Melsatra;
-using Microsoft.Data.Sqlite;
 using UnityEngine;
 using Xunit;
 
@@ -21,16 +20,6 @@ namespace EVL.Tests {
             Application.persistentDataPath = saveFolder;
             PlayerPrefs.FilePath = Path.Combine(saveFolder, "prefs.json");
             Host.Scene.Start();
-        }
-
-        // One value from the save on disk.
-        private static string Row(string saveFolder, string sql) {
-            using (var connection = new SqliteConnection("Data Source=" + Path.Combine(saveFolder, "evl.db") + ";Pooling=False")) {
-                connection.Open();
-                var command = connection.CreateCommand();
-                command.CommandText = sql;
-                return Convert.ToString(command.ExecuteScalar());
-            }
         }
 
         // What the commands and the engine (links, quit) printed.
@@ -88,10 +77,10 @@ namespace EVL.Tests {
             Assert.Equal("", Game.Run("tap InitGamePanelView OnConfirmButtonClick"));
 
             Assert.DoesNotContain("InitGamePanelView", Game.Run("screen"));
-            Assert.Equal("Ada|201", Row(saveFolder, "SELECT player_name || '|' || player_character_id FROM user_player"));
-            Assert.Equal(Row(saveFolder, "SELECT initial_coin || '|' || initial_gem || '|' || initial_intel FROM initial_config"),
-                Row(saveFolder, "SELECT user_coin || '|' || user_gem || '|' || user_intel FROM user_data WHERE inited = 1"));
-            Assert.Equal("Started", Row(saveFolder, "SELECT action_type FROM user_tutorial WHERE tutorial_name = 'IntroDialog1'"));
+            Assert.Equal("Ada|201", Game.Row(saveFolder, "SELECT player_name || '|' || player_character_id FROM user_player"));
+            Assert.Equal(Game.Row(saveFolder, "SELECT initial_coin || '|' || initial_gem || '|' || initial_intel FROM initial_config"),
+                Game.Row(saveFolder, "SELECT user_coin || '|' || user_gem || '|' || user_intel FROM user_data WHERE inited = 1"));
+            Assert.Equal("Started", Game.Row(saveFolder, "SELECT action_type FROM user_tutorial WHERE tutorial_name = 'IntroDialog1'"));
         }
 
         [Fact]
@@ -130,15 +119,15 @@ namespace EVL.Tests {
                 Assert.Equal("", Game.Run("tap HUDView OnSettingButtonClick", "tap SettingPanelView OnResetCurrencyButtonClick",
                     "tap SettingPanelView OnEarnCurrencyButtonClick", "tap SettingPanelView OnEarnPhaseTokenButtonClick",
                     "tap SettingPanelView OnUnlockAllButtonClick", "tap SettingPanelView OnSkipQuestButtonClick"));
-                Assert.Equal("1000000000000|1000000000000|1000000000000|1000", Row(saveFolder,
+                Assert.Equal("1000000000000|1000000000000|1000000000000|1000", Game.Row(saveFolder,
                     "SELECT user_coin || '|' || user_gem || '|' || user_intel || '|' || user_phase_token FROM user_data"));
-                Assert.Equal("0", Row(saveFolder, "SELECT COUNT(*) FROM user_henchman WHERE is_owned = 0"));
-                Assert.Equal("0", Row(saveFolder, "SELECT COUNT(*) FROM user_quest WHERE action_type <> 'Rewarded'"));
+                Assert.Equal("0", Game.Row(saveFolder, "SELECT COUNT(*) FROM user_henchman WHERE is_owned = 0"));
+                Assert.Equal("0", Game.Row(saveFolder, "SELECT COUNT(*) FROM user_quest WHERE action_type <> 'Rewarded'"));
 
                 Assert.Contains("ResetText: Tap again to Reset!", Game.Run("tap SettingPanelView OnResetButtonClick", "screen"));
-                Assert.Equal("1", Row(saveFolder, "SELECT inited FROM user_data"));
+                Assert.Equal("1", Game.Row(saveFolder, "SELECT inited FROM user_data"));
                 Assert.Contains("InitGamePanelView", Game.Run("tap SettingPanelView OnResetButtonClick", "wait 2", "screen"));
-                Assert.Equal("0|0", Row(saveFolder, "SELECT inited || '|' || user_coin FROM user_data"));
+                Assert.Equal("0|0", Game.Row(saveFolder, "SELECT inited || '|' || user_coin FROM user_data"));
             } finally {
                 EVLApplicationDetails.CurrentDetails.EnableCheat = false;
             }
@@ -155,7 +144,7 @@ namespace EVL.Tests {
                 CloudService.CloudDirectory = null;
                 var failure = Game.Run("tap SettingPanelView OnCloudSaveButtonClick", "tap CloudActionPanelView OnUploadButtonClick", "screen");
 
-                Assert.Equal("1", Row(cloud, "SELECT inited FROM user_data"));
+                Assert.Equal("1", Game.Row(cloud, "SELECT inited FROM user_data"));
                 Assert.Contains("ResultText: Cloud save success!", success);
                 Assert.Contains("Last upload: " + PlayerPrefs.GetString("last_cloud_save_date"), success);
                 Assert.Contains("ResultText: Cloud save failed!", failure);
@@ -175,7 +164,7 @@ namespace EVL.Tests {
                 Assert.Contains("RestoreButtonText: Restore", Game.Run("screen"));
                 Assert.Equal("", Game.Run("tap CloudActionPanelView OnRejectButtonClick"));
                 Assert.DoesNotContain("CloudActionPanelView", Game.Run("screen"));
-                Assert.Equal("0", Row(rejected, "SELECT inited FROM user_data"));
+                Assert.Equal("0", Game.Row(rejected, "SELECT inited FROM user_data"));
 
                 var restored = Game.NewSave();
                 Game.Start(restored);
