@@ -83,8 +83,6 @@ namespace EVL.Views
             // Picks three premium henchmen with distinct ids; the loops rerun on null or a
             // repeated id, so they only end if at least three distinct premium henchmen exist.
             Henchman a = UserService.GetRandomPremiumHenchman();
-            while (a == null)
-                a = UserService.GetRandomPremiumHenchman();
             Henchman b;
             do
             {

@@ -516,8 +516,7 @@ namespace EVL.Views
                 Melsatra.SC.TryResolve( out _AdcolonyService );
             }
 
-            if ( _AdcolonyService != null )
-                _AdcolonyService.Configure();
+            _AdcolonyService.Configure();
         }
 
         public void OnCheatAdColonyRequest()
@@ -527,8 +526,7 @@ namespace EVL.Views
                 Melsatra.SC.TryResolve( out _AdcolonyService );
             }
 
-            if ( _AdcolonyService != null )
-                _AdcolonyService.RequestAd();
+            _AdcolonyService.RequestAd();
         }
 
         public void OnCheatAdColonyPlay()
@@ -538,8 +536,7 @@ namespace EVL.Views
                 Melsatra.SC.TryResolve( out _AdcolonyService );
             }
 
-            if ( _AdcolonyService != null )
-                _AdcolonyService.PlayVideo();
+            _AdcolonyService.PlayVideo();
         }
 
         public override void Close( bool transition = true )
