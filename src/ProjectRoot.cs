@@ -63,6 +63,8 @@ namespace EVL
             // Only a started game has a vault to fill while the player was away.
             if (_UserService.UserData.Inited) {
                 _UserService.UpdateOfflineVaultCoin((float)(DateTime.UtcNow - _UserService.UserData.SignOutTime).TotalSeconds);
+                // The absence is credited once, however this run ends.
+                SaveSignOutTime();
             }
         }
 

@@ -32,14 +32,6 @@ namespace EVL.Models {
             return dbObjects.Select(x => Map(x));
         }
 
-        public static void Create(this Business.UserAchievement userAchievement) {
-            var dbObject = Map(userAchievement);
-            dbObject.Create();
-            _dbObjectDictionary.Add(dbObject.UserAchievementId, dbObject);
-
-            userAchievement.UserAchievementId = dbObject.UserAchievementId;
-        }
-
         public static void Save(this Business.UserAchievement userAchievement) {
             Map(userAchievement).Save();
         }

@@ -60,14 +60,6 @@ namespace EVL.Models {
             return dbObjects.Select(x => Map(x));
         }
 
-        public static void Create(this Business.UserData userData) {
-            var dbObject = Map(userData);
-            dbObject.Create();
-            _dbObjectDictionary.Add(dbObject.UserId, dbObject);
-
-            userData.UserId = dbObject.UserId;
-        }
-
         public static void Save(this Business.UserData userData) {
             Map(userData).Save();
         }

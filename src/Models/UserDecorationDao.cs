@@ -30,14 +30,6 @@ namespace EVL.Models {
             return dbObjects.Select(x => Map(x));
         }
 
-        public static void Create(this Business.UserDecoration userDecoration) {
-            var dbObject = Map(userDecoration);
-            dbObject.Create();
-            _dbObjectDictionary.Add(dbObject.DecorationId, dbObject);
-
-            userDecoration.DecorationId = dbObject.DecorationId;
-        }
-
         public static void Save(this Business.UserDecoration userDecoration) {
             Map(userDecoration).Save();
         }

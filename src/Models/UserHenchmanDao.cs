@@ -48,14 +48,6 @@ namespace EVL.Models {
             return dbObjects.Select(x => Map(x));
         }
 
-        public static void Create(this Business.UserHenchman userHenchman) {
-            var dbObject = Map(userHenchman);
-            dbObject.Create();
-            _dbObjectDictionary.Add(dbObject.HenchmanId, dbObject);
-
-            userHenchman.HenchmanId = dbObject.HenchmanId;
-        }
-
         public static void Save(this Business.UserHenchman userHenchman) {
             Map(userHenchman).Save();
         }

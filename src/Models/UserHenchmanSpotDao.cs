@@ -32,14 +32,6 @@ namespace EVL.Models {
             return dbObjects.Select(x => Map(x));
         }
 
-        public static void Create(this Business.UserHenchmanSpot userHenchmanSpot) {
-            var dbObject = Map(userHenchmanSpot);
-            dbObject.Create();
-            _dbObjectDictionary.Add(dbObject.UserHenchmanSpotId, dbObject);
-
-            userHenchmanSpot.UserHenchmanSpotId = dbObject.UserHenchmanSpotId;
-        }
-
         public static void Save(this Business.UserHenchmanSpot userHenchmanSpot) {
             Map(userHenchmanSpot).Save();
         }

@@ -36,14 +36,6 @@ namespace EVL.Models {
             return dbObjects.Select(x => Map(x));
         }
 
-        public static void Create(this Business.UserMail userMail) {
-            var dbObject = Map(userMail);
-            dbObject.Create();
-            _dbObjectDictionary.Add(dbObject.UserMailId, dbObject);
-
-            userMail.UserMailId = dbObject.UserMailId;
-        }
-
         public static void Save(this Business.UserMail userMail) {
             Map(userMail).Save();
         }

@@ -34,14 +34,6 @@ namespace EVL.Models {
             return dbObjects.Select(x => Map(x));
         }
 
-        public static void Create(this Business.UserPlayer userPlayer) {
-            var dbObject = Map(userPlayer);
-            dbObject.Create();
-            _dbObjectDictionary.Add(dbObject.UserPlayerId, dbObject);
-
-            userPlayer.UserPlayerId = dbObject.UserPlayerId;
-        }
-
         public static void Save(this Business.UserPlayer userPlayer) {
             Map(userPlayer).Save();
         }

@@ -32,14 +32,6 @@ namespace EVL.Models {
             return dbObjects.Select(x => Map(x));
         }
 
-        public static void Create(this Business.UserStats userStats) {
-            var dbObject = Map(userStats);
-            dbObject.Create();
-            _dbObjectDictionary.Add(dbObject.UserStatsId, dbObject);
-
-            userStats.UserStatsId = dbObject.UserStatsId;
-        }
-
         public static void Save(this Business.UserStats userStats) {
             Map(userStats).Save();
         }

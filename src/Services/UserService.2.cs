@@ -209,12 +209,12 @@ namespace EVL.Services {
             if (elapsedOfflineGameTime < 300) {
                 return;
             }
-            // Buffs are excluded so offline income uses only the base rate.
-            float valuePerSecond = GetActiveHenchmanEarnCoinPerSecond(false);
             // A level-0 skill 102 has no upgrade, and so no vault.
             if (UserPlayerSkillDict[102].Level == 0) {
                 return;
             }
+            // Buffs are excluded so offline income uses only the base rate.
+            float valuePerSecond = GetActiveHenchmanEarnCoinPerSecond(false);
             // Skill 102 sets the vault cap. The existing balance plus new income is clamped to it.
             // Example: cap 1000, balance 800, 400 earned gives 1000.
             float vaultLimit = UserPlayerSkillDict[102].CurrentPlayerSkillUpgrade.Amount * OfflineCoinModifier;
@@ -748,7 +748,8 @@ namespace EVL.Services {
             return list[(list.IndexOf(userHenchman) + step + list.Count) % list.Count];
         }
         /// <summary>
-        /// The spot's henchman is set before its id, which the spot's rows watch.
+        /// The spot's henchman and the skills it brings are set before its id, which the spot's
+        /// rows watch.
         /// </summary>
         public void DismissHenchman(UserHenchman userHenchman) {
             lock (_henchmanLock) {
@@ -757,17 +758,17 @@ namespace EVL.Services {
                     return;
                 }
                 userHenchmanSpot.UserHenchman = null;
+                RefreshHenchmanList();
                 userHenchmanSpot.HenchmanId = 0;
                 UserHenchmanSpotDao.Save(userHenchmanSpot);
-                RefreshHenchmanList();
             }
         }
         public void AssignHenchman(UserHenchman userHenchman, UserHenchmanSpot userHenchmanSpot) {
             lock (_henchmanLock) {
                 userHenchmanSpot.UserHenchman = userHenchman;
+                RefreshHenchmanList();
                 userHenchmanSpot.HenchmanId = userHenchman.HenchmanId;
                 UserHenchmanSpotDao.Save(userHenchmanSpot);
-                RefreshHenchmanList();
             }
         }
         /// <summary>
@@ -1249,7 +1250,8 @@ namespace EVL.Services {
         }
         /// <summary>
         /// Grants the reward by mail type: the coin and gem drops credit the mail's amount, the
-        /// AutoEarnCoin and MajorTrade buffs run for the mail's duration. The mail is then dropped.
+        /// AutoEarnCoin and MajorTrade buffs are saved with the mail's duration. The mail is then
+        /// dropped.
         /// </summary>
         public void ActiveUserMail() {
             lock (_mailLock) {

@@ -34,6 +34,12 @@ namespace EVL.Views
             CostText.text = "$"+storeProduct.PurchaseCost.ToString()+" USD";
         }
 
+        public override void RefreshLanguage()
+        {
+            NameText.text = UserService.GetOtherText("StoreProductName", StoreProduct.StoreProductId);
+            base.RefreshLanguage();
+        }
+
         public void OnBuyButtonClick()
         {
             // The shared IsPurchasing flag blocks a second purchase while one is running; only

@@ -41,14 +41,11 @@ namespace EVL.Views
             return elementView;
         }
 
-        /// <summary>
-        /// A row reads its product's name in Init, so each row is made anew.
-        /// </summary>
         public override void RefreshLanguage()
         {
             foreach (var view in List)
             {
-                view.Init(view.StoreProduct, false);
+                view.RefreshLanguage();
             }
             base.RefreshLanguage();
         }

@@ -1,5 +1,5 @@
 // Stands in for the game's mail server: the mailbox is a JSON file (a list of MailInfo) named by
-// MailboxPath (the host's --mailbox option, else the EVL_MAILBOX environment variable).
+// MailboxPath (the host's --mailbox option).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +11,7 @@ namespace Melsatra.MailService
     {
         public static readonly MailService Instance = new MailService();
 
-        public static string MailboxPath = Environment.GetEnvironmentVariable("EVL_MAILBOX");
+        public static string MailboxPath;
 
         public void GetMailList(Action<List<MailInfo>> callback)
         {

@@ -1,5 +1,5 @@
 // Stands in for the iCloud save: the cloud is a local folder named by CloudDirectory (the host's
-// --cloud option, else the EVL_CLOUD_DIR environment variable).
+// --cloud option).
 using System;
 using System.IO;
 using UnityEngine;
@@ -8,7 +8,7 @@ namespace EVL.Services
 {
     public class CloudService
     {
-        public static string CloudDirectory = Environment.GetEnvironmentVariable("EVL_CLOUD_DIR");
+        public static string CloudDirectory;
 
         private static string SavePath { get { return Path.Combine(Application.persistentDataPath, "evl.db"); } }
 
