@@ -25,10 +25,4 @@ namespace SQLite4Unity3d
 
     [AttributeUsage(AttributeTargets.Property)]
     public class IndexedAttribute : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Property)]
-    public class IgnoreAttribute : Attribute { }
-
-    [Flags]
-    public enum SQLiteOpenFlags { ReadOnly = 1, ReadWrite = 2, Create = 4, NoMutex = 0x8000, FullMutex = 0x10000 }
 }

@@ -6,12 +6,11 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 using Microsoft.Data.Sqlite;
 
 namespace SQLite4Unity3d
 {
-    public class SQLiteConnection : IDisposable
+    public class SQLiteConnection
     {
         private class Mapping
         {
@@ -24,21 +23,14 @@ namespace SQLite4Unity3d
         private static readonly Dictionary<Type, Mapping> _mappings = new Dictionary<Type, Mapping>();
         private readonly SqliteConnection _db;
 
-        public string DatabasePath { get; private set; }
-
+        // Dates are always stored as ticks.
         public SQLiteConnection(string databasePath, bool storeDateTimeAsTicks = false)
-            : this(databasePath, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, storeDateTimeAsTicks) { }
-
-        public SQLiteConnection(string databasePath, SQLiteOpenFlags openFlags, bool storeDateTimeAsTicks = false)
         {
-            DatabasePath = databasePath;
-            var mode = openFlags.HasFlag(SQLiteOpenFlags.Create) ? SqliteOpenMode.ReadWriteCreate
-                : openFlags.HasFlag(SQLiteOpenFlags.ReadWrite) ? SqliteOpenMode.ReadWrite : SqliteOpenMode.ReadOnly;
-            _db = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = databasePath, Mode = mode, Pooling = false }.ToString());
+            _db = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = databasePath, Pooling = false }.ToString());
             _db.Open();
         }
 
-        // Properties with a public getter and setter map to columns, by [Column] name, unless [Ignore]d;
+        // Properties with a public getter and setter of a storable type map to columns, by [Column] name;
         // attributes are read through inheritance, so a class deriving from a row maps like the row.
         private static Mapping Map(Type type)
         {
@@ -47,7 +39,7 @@ namespace SQLite4Unity3d
                 map = new Mapping { Table = type.GetCustomAttribute<TableAttribute>(true)?.Name ?? type.Name, Columns = new List<(string, PropertyInfo)>() };
                 foreach (var p in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
                 {
-                    if (p.GetSetMethod() == null || p.GetGetMethod() == null || p.GetIndexParameters().Length > 0 || p.IsDefined(typeof(IgnoreAttribute), true) || !Storable(p.PropertyType)) continue;
+                    if (p.GetSetMethod() == null || p.GetGetMethod() == null || p.GetIndexParameters().Length > 0 || !Storable(p.PropertyType)) continue;
                     map.Columns.Add((p.GetCustomAttribute<ColumnAttribute>(true)?.Name ?? p.Name, p));
                     if (p.IsDefined(typeof(PrimaryKeyAttribute), true)) map.Key = p;
                     if (p.IsDefined(typeof(AutoIncrementAttribute), true)) map.AutoIncrement = true;
@@ -60,7 +52,7 @@ namespace SQLite4Unity3d
         private static bool Storable(Type t)
         {
             t = Nullable.GetUnderlyingType(t) ?? t;
-            return t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(DateTime) || t == typeof(decimal);
+            return t.IsPrimitive || t == typeof(string) || t == typeof(DateTime);
         }
 
         private static string Quote(string name) { return "\"" + name.Replace("\"", "\"\"") + "\""; }
@@ -71,7 +63,7 @@ namespace SQLite4Unity3d
             return new TableQuery<T>(this, "select * from " + Quote(Map(typeof(T)).Table));
         }
 
-        public List<T> Query<T>(string query, params object[] args) where T : new()
+        internal List<T> Query<T>(string query, params object[] args) where T : new()
         {
             var map = Map(typeof(T));
             var result = new List<T>();
@@ -128,7 +120,7 @@ namespace SQLite4Unity3d
             return Execute("delete from " + Quote(map.Table) + " where " + ColumnName(map, map.Key) + " = @p0", map.Key.GetValue(obj));
         }
 
-        // Runs every statement of the text; args bind to @p0, @p1 ... or, in order, to ? placeholders.
+        // Runs every statement of the text; args bind to @p0, @p1 ...
         public int Execute(string query, params object[] args)
         {
             using (var command = Command(query, args))
@@ -137,42 +129,20 @@ namespace SQLite4Unity3d
             }
         }
 
-        public void BeginTransaction() { Execute("begin transaction"); }
-        public void Commit() { Execute("commit"); }
-        public void Rollback() { Execute("rollback"); }
         public void Close() { _db.Close(); }
-        public void Dispose() { _db.Dispose(); }
 
         private SqliteCommand Command(string query, params object[] args)
         {
             var command = _db.CreateCommand();
-            command.CommandText = Positional(query);
+            command.CommandText = query;
             for (int i = 0; i < args.Length; i++) command.Parameters.AddWithValue("@p" + i, ToDb(args[i]));
             return command;
-        }
-
-        // Turns each ? outside quotes into @p0, @p1 ...
-        private static string Positional(string sql)
-        {
-            if (sql.IndexOf('?') < 0) return sql;
-            var text = new StringBuilder();
-            char quote = '\0';
-            int n = 0;
-            foreach (var ch in sql)
-            {
-                if (quote != '\0') { if (ch == quote) quote = '\0'; }
-                else if (ch == '\'' || ch == '"') quote = ch;
-                else if (ch == '?') { text.Append("@p").Append(n++); continue; }
-                text.Append(ch);
-            }
-            return text.ToString();
         }
 
         private static object ToDb(object value)
         {
             if (value == null) return DBNull.Value;
             if (value is DateTime d) return d.Ticks;
-            if (value is Enum) return Convert.ToInt64(value);
             return value;
         }
 
@@ -180,8 +150,7 @@ namespace SQLite4Unity3d
         {
             var t = Nullable.GetUnderlyingType(type) ?? type;
             if (value is DBNull) return type.IsValueType && t == type ? Activator.CreateInstance(type) : null;
-            if (t.IsEnum) return value is string s ? Enum.Parse(t, s) : Enum.ToObject(t, Convert.ToInt64(value));
-            if (t == typeof(DateTime)) return value is string ds ? DateTime.Parse(ds, CultureInfo.InvariantCulture) : new DateTime(Convert.ToInt64(value));
+            if (t == typeof(DateTime)) return new DateTime(Convert.ToInt64(value));
             if (t == typeof(bool)) return Convert.ToInt64(value, CultureInfo.InvariantCulture) != 0;
             return Convert.ChangeType(value, t, CultureInfo.InvariantCulture);
         }

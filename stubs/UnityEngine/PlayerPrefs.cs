@@ -12,7 +12,6 @@ namespace UnityEngine
         {
             public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
             public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
-            public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
         }
 
         private static Store _store = new Store();
@@ -29,20 +28,17 @@ namespace UnityEngine
             }
         }
 
-        public static bool HasKey(string key) { return _store.Strings.ContainsKey(key) || _store.Floats.ContainsKey(key) || _store.Ints.ContainsKey(key); }
+        public static bool HasKey(string key) { return _store.Strings.ContainsKey(key) || _store.Floats.ContainsKey(key); }
         public static string GetString(string key, string defaultValue = "") { return _store.Strings.TryGetValue(key, out var v) ? v : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0) { return _store.Floats.TryGetValue(key, out var v) ? v : defaultValue; }
-        public static int GetInt(string key, int defaultValue = 0) { return _store.Ints.TryGetValue(key, out var v) ? v : defaultValue; }
 
         public static void SetString(string key, string value) { DeleteKey(key); _store.Strings[key] = value; Save(); }
         public static void SetFloat(string key, float value) { DeleteKey(key); _store.Floats[key] = value; Save(); }
-        public static void SetInt(string key, int value) { DeleteKey(key); _store.Ints[key] = value; Save(); }
 
         public static void DeleteKey(string key)
         {
             _store.Strings.Remove(key);
             _store.Floats.Remove(key);
-            _store.Ints.Remove(key);
             Save();
         }
 

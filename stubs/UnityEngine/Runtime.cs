@@ -7,12 +7,11 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get { return (float)EngineLoop.now; } }
-        public static float realtimeSinceStartup { get { return (float)EngineLoop.now; } }
         public static float deltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public static class Input
     {
@@ -31,22 +30,16 @@ namespace UnityEngine
     {
         private static System.Random _random = new System.Random();
 
-        public static void InitState(int seed) { _random = new System.Random(seed); }
         public static float value { get { return (float)_random.NextDouble(); } }
         public static int Range(int min, int max) { return max <= min ? min : _random.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)_random.NextDouble() * (max - min); }
     }
 
     public enum SystemLanguage { Chinese, English, ChineseSimplified, ChineseTraditional, Japanese, Korean, Unknown }
-
-    public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android, LinuxEditor }
 
     public static class Application
     {
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static string persistentDataPath { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "EVL");
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.IPhonePlayer;
-        public static bool isPlaying { get { return true; } }
         public static void OpenURL(string url) { Console.WriteLine("Open URL: " + url); }
         public static void Quit() { Console.WriteLine("Quit"); }
     }
@@ -105,11 +98,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public float volume { get; set; } = 1;
-        public AudioClip clip { get; set; }
-        public bool loop { get; set; }
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
         public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
     }
 }

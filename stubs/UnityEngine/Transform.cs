@@ -16,8 +16,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles;
 
         public Transform parent { get { return _parent; } set { SetParent(value); } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
         public Vector3 position

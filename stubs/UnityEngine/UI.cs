@@ -17,7 +17,6 @@ namespace UnityEngine.UI
 
     public class Button : Behaviour
     {
-        public bool interactable { get; set; } = true;
     }
 
     public class InputField : Behaviour
