@@ -43,7 +43,9 @@ namespace EVL.Tests {
 
         [Fact]
         public void AchievementRewardCreditsItsGemsAndRaisesTheRatingOnce() {
-            var userService = Game.StartInited("UPDATE user_achievement SET amount = 150 WHERE achievement_type = 'BossTap'", "UPDATE user_data SET user_gem = 7");
+            // The next tier pays coins: the collected tier's gems are what is credited.
+            var userService = Game.StartInited("UPDATE user_achievement SET amount = 150 WHERE achievement_type = 'BossTap'", "UPDATE user_data SET user_gem = 7",
+                "UPDATE achievement SET reward_type = 'Coin' WHERE achievement_type = 'BossTap' AND rating = 2");
             var screen = Game.Run("tap HUDView OnSettingButtonClick", "tap SettingPanelView OnAchievementButtonClick", "screen");
             Assert.Contains("AchievementNameText: Boss Tapper I\n", screen.Replace("\r", ""));
             Assert.Contains("AmountText: 150/100", screen);
@@ -55,6 +57,7 @@ namespace EVL.Tests {
             Assert.Contains("AmountText: 150/1K", screen);
             Assert.Equal(12, userService.UserData.UserGem);
             Assert.Equal(12, Rows<DB.UserData>()[0].UserGem);
+            Assert.Equal(0, Rows<DB.UserData>()[0].UserCoin);
             Assert.Equal(1, Rows<DB.UserAchievement>().Single(x => x.AchievementType == "BossTap").Rating);
             Assert.Equal(5, Rows<DB.UserStats>()[0].AchievementGems);
         }
@@ -128,6 +131,16 @@ namespace EVL.Tests {
             var list = Game.Views.CurrencyStorePanelView.List;
             Assert.Equal(new[] { true, false }, list.Select(x => x.BestValueIcon.activeSelf));
             Assert.Equal(20, Rows<DB.UserData>()[0].UserGem);
+        }
+
+        [Fact]
+        public void CurrencyStoreListsTheLargestPackOnceWhenOnlyItCovers() {
+            Game.StartInited("INSERT INTO user_salesman VALUES (1, 3, 'Idle', 100, 0.8)", "UPDATE decoration SET currency_amount = 1500 WHERE decoration_id = 3",
+                "UPDATE user_data SET user_gem = 20");
+            Assert.Equal("", Game.Run("tap CharacterListView OnSalesmanClick", "tap SalesmanPanelView OnBuyButtonClick"));
+            var list = Game.Views.CurrencyStorePanelView.List;
+            Assert.Equal(new[] { "gem_1200" }, list.Select(x => x.StoreProduct.Sku));
+            Assert.True(list[0].BestValueIcon.activeSelf);
         }
     }
 }

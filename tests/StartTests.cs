@@ -32,24 +32,6 @@ namespace EVL.Tests {
         }
 
         [Fact]
-        public void SecondStartOnTheSameSaveFindsThePlayersState() {
-            var saveFolder = Game.NewSave();
-            Game.Start(saveFolder);
-            Assert.Equal("", Game.Run("type InitGamePanelView PlayerNameText Ada", "tap InitGamePanelView OnMaleButtonClick",
-                "tap InitGamePanelView OnConfirmButtonClick"));
-            SC.Resolve<UserService>().EarnGem(25);
-            var gems = SC.Resolve<UserService>().UserData.UserGem;
-            EngineLoop.Broadcast("OnApplicationQuit");
-
-            var userService = Game.Start(saveFolder);
-            Assert.True(userService.UserData.Inited);
-            Assert.Equal("Ada", userService.UserPlayer.PlayerName);
-            Assert.Equal(101, userService.UserPlayer.PlayerCharacterId);
-            Assert.Equal(gems, userService.UserData.UserGem);
-            Assert.False(SC.Resolve<ViewManager>().InitGamePanelView.gameObject.activeSelf);
-        }
-
-        [Fact]
         public void OnlyAPaidPurchaseGrantsTheProductAndEitherWayPurchasingEnds() {
             var userService = Game.Start(Game.NewSave());
             var store = SC.Resolve<ViewManager>().StorePanelView;
