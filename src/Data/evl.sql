@@ -95,7 +95,6 @@ INSERT INTO henchman_text (henchman_id, henchman_text_type, text_en, text_zhtw, 
 (4, 'Name', 'Tycoon', '大亨', '大亨'), (4, 'Description', 'Money follows him.', '錢跟著他走。', '钱跟着他走。'), (4, 'HenchmanSkillName', 'Golden Touch', '點金手', '点金手'),
 (5, 'Name', 'Whisper', '耳語者', '耳语者'), (5, 'Description', 'Knows what you know.', '知道你所知道的。', '知道你所知道的。'), (5, 'HenchmanSkillName', 'Sharp Eyes', '銳眼', '锐眼'),
 (6, 'Name', 'Warlord', '軍閥', '军阀'), (6, 'Description', 'Leads from the front.', '身先士卒。', '身先士卒。'), (6, 'HenchmanSkillName', 'War Cry', '戰吼', '战吼');
-INSERT INTO agent (agent_id, name, health, combat_min, combat_max) VALUES (1, 'Agent', 100, 5, 10);
 
 -- Player skills: 101 boss tap, 102 offline vault cap, 103 intel tap, 104 gem tap, 301/302 stock/resource licence
 INSERT INTO player_skill (player_skill_id, "order", name, display_name, description, icon, player_skill_type, require_player_skill_id, require_player_skill_level) VALUES
@@ -112,12 +111,10 @@ INSERT INTO player_skill_level (player_skill_id, level, upgrade_currency_type, u
 INSERT INTO player_investment (player_investment_id, investment_name, investment_description, icon, investment_type, unlock_currency_type, unlock_currency_amount, unit_max_price, unit_min_price, change_price_unit, unit_per_share, max_share_count, investment_refresh_time) VALUES
 (1, 'Evil Corp', '', 'stock_1', 'Stock', 'Coin', 100, 50, 10, 1, 10, 10, 30), (2, 'Shady Bank', '', 'stock_2', 'Stock', 'Coin', 1000, 200, 50, 5, 10, 10, 30),
 (3, 'Gold', '', 'resource_1', 'Resource', 'Coin', 100, 300, 100, 10, 5, 10, 60), (4, 'Oil', '', 'resource_2', 'Resource', 'Coin', 1000, 600, 200, 20, 5, 10, 60);
-INSERT INTO player_investment_pattern (investment_id, pattern, up_chance, change_price_bound, refresh_count, weight) VALUES (1, 1, 0.5, 2, 5, 1), (2, 1, 0.5, 2, 5, 1), (3, 1, 0.5, 2, 5, 1), (4, 1, 0.5, 2, 5, 1);
 
 -- Quests
 INSERT INTO quest (quest_id, prerequisite_quest_id, name, description, success_text, fail_text, continent, icon, coin_reward, intel_reward, gem_reward, phase_token_reward, reward_henchman_id, start_currency_type, start_currency_amount, start_period, henchman_rank, override_accuracy) VALUES
 (1, 0, 'First Steps', '', '', '', 'Asia', 'quest_1', 500, 10, 5, 0, 0, 'Coin', 0, 60, 1, 0), (2, 1, 'Growing Gang', '', '', '', 'Asia', 'quest_2', 2000, 20, 10, 0, 0, 'Coin', 100, 120, 2, 0.6);
-INSERT INTO quest_slot (slot, quest_slot_type, prerequisite_quest_id) VALUES (1, 'Main', 0), (2, 'Main', 1);
 INSERT INTO quest_task_type (quest_task_type_id, quest_type, task_type, description, icon) VALUES
 (1, 'Main', 'GetBossTap', '', 'task_boss_tap'), (2, 'Main', 'GetIntel', '', 'task_intel'), (3, 'Main', 'HaveHenchmanTypeCoin', '', 'task_coin_henchman'), (4, 'Main', 'UpgradeHenchman', '', 'task_upgrade'),
 (5, 'Main', 'HaveStock', '', 'task_stock'), (6, 'Main', 'HaveDecoration', '', 'task_decoration'), (7, 'Main', 'HaveHenchman', '', 'task_henchman'), (8, 'Main', 'GetGachaCount', '', 'task_gacha');
