@@ -51,7 +51,8 @@ namespace EVL.Tests {
             Assert.Contains("AmountText: 150/100", screen);
             Assert.Contains("AmountText: 0/5", screen);
 
-            Assert.DoesNotContain("error:", Game.Run("tap AchievementElementView OnRewardButtonClick", "wait 2", "tap AchievementElementView OnRewardButtonClick", "wait 2"));
+            Assert.Equal("error: RewardButton is hidden\n", Game.Run("tap AchievementElementView OnRewardButtonClick", "wait 2",
+                "tap AchievementElementView OnRewardButtonClick", "wait 2").Replace("\r", ""));
             screen = Game.Run("screen");
             Assert.Contains("AchievementNameText: Boss Tapper II", screen);
             Assert.Contains("AmountText: 150/1K", screen);

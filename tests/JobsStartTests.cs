@@ -68,9 +68,10 @@ namespace EVL.Tests {
             var panel = Game.Views.InitGamePanelView;
             Assert.False(panel.ConfirmButton.gameObject.activeSelf);
 
-            Assert.Equal("", Game.Run("tap InitGamePanelView OnFemaleButtonClick", "type InitGamePanelView PlayerNameText"));
-            Assert.False(panel.ConfirmButton.gameObject.activeSelf);
+            Assert.Equal("error: ConfirmButton is hidden\n", Game.Run("tap InitGamePanelView OnFemaleButtonClick", "type InitGamePanelView PlayerNameText",
+                "tap InitGamePanelView OnConfirmButtonClick").Replace("\r", ""));
             Assert.True(panel.ConfirmBlock.activeSelf);
+            Assert.Equal("0", Game.Row(saveFolder, "SELECT COUNT(*) FROM user_data WHERE inited = 1"));
 
             Assert.Equal("", Game.Run("type InitGamePanelView PlayerNameText Ada"));
             Assert.True(panel.ConfirmButton.gameObject.activeSelf);

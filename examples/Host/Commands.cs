@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using EVL.Views;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,7 +13,8 @@ namespace Host
     /// <summary>
     /// The player's side of the host, one command a line:
     /// tap View[:n] Method [args] - calls a public method of the n-th (default first) active view or
-    ///     component of that type, as its wired button would;
+    ///     component of that type, as its wired button would; On<Name>Click is refused while the
+    ///     view's <Name> is hidden;
     /// type View[:n] Field text  - sets the text of that InputField and tells the view, as typing does;
     /// key KeyCode               - the key is down for one frame (Escape is the back key);
     /// wait seconds              - runs frames for that game time;
@@ -82,6 +84,16 @@ namespace Host
             if (method == null)
             {
                 throw new InvalidOperationException(target.GetType().Name + " has no " + methodName + " taking " + args.Length + " argument(s)");
+            }
+            if (methodName.StartsWith("On") && methodName.EndsWith("Click") && methodName.Length > 7)
+            {
+                var name = methodName.Substring(2, methodName.Length - 7);
+                var button = target.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(target);
+                var buttonObject = button is Component component ? component.gameObject : button as GameObject;
+                if (buttonObject != null && !buttonObject.activeInHierarchy)
+                {
+                    throw new InvalidOperationException(name + " is hidden");
+                }
             }
             var values = method.GetParameters().Select((p, i) => i >= args.Length ? p.DefaultValue
                 : p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, args[i])

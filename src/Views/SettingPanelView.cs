@@ -75,10 +75,10 @@ namespace EVL.Views
 
             InvokeCommitDatabase();
 
-            // Cloud save, restore and the language picker start hidden. The picker opens through
+            // Cloud save and restore show; the language picker starts hidden. The picker opens through
             // OnLanguageButtonClick.
-            CloudSaveButton.gameObject.SetActive( false );
-            RestoreButton.gameObject.SetActive( false );
+            CloudSaveButton.gameObject.SetActive( true );
+            RestoreButton.gameObject.SetActive( true );
             LanguageContainer.SetActive( false );
 
             UnlockAllButton.gameObject.SetActive( EVLApplicationDetails.CurrentDetails.EnableCheat );
