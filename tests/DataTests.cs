@@ -76,6 +76,21 @@ namespace EVL.Tests {
             first.Remove();
             Assert.DoesNotContain(stored(), x => x.UserPlayerInvestmentId == first.UserPlayerInvestmentId);
             Assert.Equal(before + 1, stored().Count);
+
+            // Rows keyed by the game's own ids are created again under the same id once removed.
+            var quest = new UserQuest { QuestId = 99 };
+            var slot = new UserQuestSlot { Slot = 9 };
+            var skill = new UserPlayerSkill { PlayerSkillId = 999 };
+            for (var i = 0; i < 2; i++) {
+                quest.Create();
+                slot.Create();
+                skill.Create();
+                quest.Remove();
+                slot.Remove();
+                skill.Remove();
+            }
+            quest.Create();
+            Assert.Single(new SQLiteConnection(path).Table<Models.DB.UserQuest>().ToList(), x => x.QuestId == 99);
         }
 
         [Fact]

@@ -74,8 +74,9 @@ namespace EVL.Tests {
             Assert.Contains("SkillDescriptionText: +<color=#1ED1D8>5</color>% coins for <color=#1ED1D8>Coin</color> henchmen up to rank <color=#1ED1D8>4</color>.", screen);
             Assert.Contains("EarnCoinText: <color=#00ff00>31/min</color>", screen);
             Assert.Contains("HenchmanNameText: Whisper", Play("tap HenchmanDetailPanelView OnNextButtonClick", "screen"));
-            // Paging wraps from Tycoon in spot 1 to Rookie in spot 3.
-            Play("tap HenchmanDetailPanelView OnPrevButtonClick", "tap HenchmanDetailPanelView OnPrevButtonClick");
+            // Paging wraps from Tycoon in spot 1 to Rookie in spot 3, who has no skill to show.
+            Assert.DoesNotContain("Skill", Play("tap HenchmanDetailPanelView OnPrevButtonClick", "tap HenchmanDetailPanelView OnPrevButtonClick", "screen"));
+            Assert.False(Game.Views.HenchmanDetailPanelView.SkillIcon.gameObject.activeSelf);
             Assert.Equal(1, Game.Views.HenchmanDetailPanelView.UserHenchman.HenchmanId);
 
             Play("tap HenchmanDetailPanelView OnDismissButtonClick");

@@ -108,17 +108,23 @@ namespace EVL.Tests {
             var collect = Enumerable.Repeat("tap ServerMailElementView OnRewardButtonClick", 5);
             var output = Game.Run(collect.Take(3).Append("screen").ToArray());
             var last = Game.Run(collect.Skip(3).Append("screen").ToArray());
+            Assert.Equal(9, Game.Views.ServerMailMenuPanelView.List.Single().MailInfo.MailId);
+            // The row that showed the coins is reused for a mail with no reward.
+            File.WriteAllText(MailService.MailboxPath, "[{\"MailId\":5,\"Message\":\"Hello\",\"RewardList\":[]}]");
+            var reused = Game.Run("tap ServerMailMenuPanelView OnSettingButtonClick", "tap SettingPanelView OnServerMailButtonClick", "screen");
             MailService.MailboxPath = null;
 
             Assert.Contains("MailCountText: 5 / 30", screen);
             Assert.Contains("AmountText: +3", output);
             Assert.DoesNotContain("error:", output + last);
             Assert.Contains("MailCountText: 1 / 30", last);
-            Assert.Equal(9, Game.Views.ServerMailMenuPanelView.List.Single().MailInfo.MailId);
             var userData = Rows<DB.UserData>()[0];
             Assert.Equal(new long[] { 1500, 40, 3 }, new[] { userData.UserCoin, userData.UserIntel, userData.UserPhaseToken });
             Assert.True(userService.IsHenchmanOwned(2));
             Assert.True(Game.Views.EarnHenchmanOverlayView.gameObject.activeSelf);
+            Assert.Contains("ServerMailElementView\n  MailMessageText: Hello\n", reused.Replace("\r", ""));
+            Assert.DoesNotContain("MailCurrencyText", reused);
+            Assert.False(Game.Views.ServerMailMenuPanelView.List.Single().MailCurrencyIcon.gameObject.activeSelf);
         }
 
         [Fact]

@@ -57,6 +57,7 @@ namespace EVL.Models {
 
         public static void Remove(this Business.UserPlayerSkill userPlayerSkill) {
             Map(userPlayerSkill).Remove();
+            _dbObjectDictionary.Remove(userPlayerSkill.PlayerSkillId);
         }
     }
 }

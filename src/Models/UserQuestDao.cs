@@ -52,10 +52,11 @@ namespace EVL.Models {
         }
 
         /// <summary>
-        /// Remove leaves the row in the cache, so a later Map with the same QuestId reuses it.
+        /// Remove also drops the row from the cache, so the same QuestId can be created again.
         /// </summary>
         public static void Remove(this Business.UserQuest userQuest) {
             Map(userQuest).Remove();
+            _dbObjectDictionary.Remove(userQuest.QuestId);
         }
     }
 }

@@ -45,8 +45,8 @@ namespace EVL.Models {
         public static void Create(this Business.UserQuestSlot userQuestSlot) {
             var dbObject = Map(userQuestSlot);
             dbObject.Create();
-            // Adding a slot that is already cached throws, so a slot can be created only once per
-            // load.
+            // Adding a slot that is already cached throws, so a slot is created again only after
+            // Remove has dropped it.
             _dbObjectDictionary.Add(dbObject.Slot, dbObject);
 
             // Slot is read back after Create, so any change made while creating is copied into the
@@ -60,6 +60,7 @@ namespace EVL.Models {
 
         public static void Remove(this Business.UserQuestSlot userQuestSlot) {
             Map(userQuestSlot).Remove();
+            _dbObjectDictionary.Remove(userQuestSlot.Slot);
         }
     }
 }

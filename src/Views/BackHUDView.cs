@@ -121,7 +121,8 @@ namespace EVL.Views {
             if (UserAgent.ActionType == "Fight") {
                 ResubscribeFightAgent();
             } else {
-                FightAgentContainer.SetActive(false);
+                // Leaving the fight also drops the health bindings; the container is hidden there.
+                ResubscribeFightAgent();
             }
         }
         #endregion

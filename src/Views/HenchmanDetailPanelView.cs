@@ -77,6 +77,9 @@ namespace EVL.Views
 			                        UserService.GetUIText("TypeText");
 			HenchmanTypeBg.sprite = ViewManager.UIAtlas.GetSprite("henchman_bg_" + UserHenchman.Henchman.HenchmanType.ToLower());
 
+			// A minion without a skill shows no icon and empty skill texts, also when paged to.
+			SkillIcon.gameObject.SetActive(UserHenchman.HenchmanSkill != null);
+			SkillNameText.text = SkillLevelText.text = SkillDescriptionText.text = string.Empty;
 			if (UserHenchman.HenchmanSkill != null)
 			{
 				SkillIcon.sprite = ViewManager.IconAtlas.GetSprite(UserHenchman.HenchmanSkill.Icon);

@@ -48,7 +48,9 @@ namespace EVL.Views
 			this.HenchmanRankText.text = this.UserHenchman.Henchman.Rank.ToString();
 			this.HenchmanTypeText.text = UserService.GetUIText(this.UserHenchman.Henchman.HenchmanType + "Text") + " " + UserService.GetUIText("TypeText");
 			this.HenchmanTypeBg.sprite = ViewManager.UIAtlas.GetSprite("henchman_bg_" + this.UserHenchman.Henchman.HenchmanType.ToLower());
-			// Workers without a skill leave the skill widgets showing whatever they held before.
+			// Workers without a skill show no icon and empty skill texts.
+			this.SkillIcon.gameObject.SetActive(this.UserHenchman.HenchmanSkill != null);
+			this.SkillNameText.text = this.SkillDescriptionText.text = string.Empty;
 			if (this.UserHenchman.HenchmanSkill != null)
 			{
 				this.SkillIcon.sprite = ViewManager.IconAtlas.GetSprite(this.UserHenchman.HenchmanSkill.Icon);

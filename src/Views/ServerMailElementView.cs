@@ -26,7 +26,9 @@ namespace EVL.Views
 
             MailMessageText.text = MailInfo.Message;
 
-            // With no rewards, neither the currency text nor the icon is touched here.
+            // With no rewards, a pooled row's earlier amount and icon are cleared.
+            MailCurrencyText.text = string.Empty;
+            MailCurrencyIcon.gameObject.SetActive( false );
             if ( MailInfo.RewardList.Count > 0 )
             {
                 Melsatra.MailService.MailRewardInfo reward = MailInfo.RewardList[ 0 ];
