@@ -118,12 +118,8 @@ namespace EVL.Views {
         }
         
         public void OnAgentActionTypeChanged() {
-            if (UserAgent.ActionType == "Fight") {
-                ResubscribeFightAgent();
-            } else {
-                // Leaving the fight also drops the health bindings; the container is hidden there.
-                ResubscribeFightAgent();
-            }
+            // Entering a fight binds the health bars; leaving it drops them and hides the container.
+            ResubscribeFightAgent();
         }
         #endregion
 

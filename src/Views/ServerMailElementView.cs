@@ -26,9 +26,6 @@ namespace EVL.Views
 
             MailMessageText.text = MailInfo.Message;
 
-            // With no rewards, a pooled row's earlier amount and icon are cleared.
-            MailCurrencyText.text = string.Empty;
-            MailCurrencyIcon.gameObject.SetActive( false );
             if ( MailInfo.RewardList.Count > 0 )
             {
                 Melsatra.MailService.MailRewardInfo reward = MailInfo.RewardList[ 0 ];
@@ -67,6 +64,12 @@ namespace EVL.Views
                         MailCurrencyIcon.gameObject.SetActive( false );
                         break;
                 }
+            }
+            else
+            {
+                // With no rewards, a pooled row's earlier amount and icon are cleared.
+                MailCurrencyText.text = string.Empty;
+                MailCurrencyIcon.gameObject.SetActive( false );
             }
 
             UpdateScrollRect();
