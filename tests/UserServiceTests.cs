@@ -22,9 +22,9 @@ namespace EVL.Tests {
         }
 
         private static UserHenchman Hire(UserService userService, int henchmanId) {
-            string abilityName = string.Empty;
-            int synergyLevel = 0;
-            userService.GachaHenchman(string.Empty, 0, ref abilityName, ref synergyLevel, henchmanId);
+            string skillName = string.Empty;
+            int skillLevel = 0;
+            userService.GachaHenchman(string.Empty, 0, ref skillName, ref skillLevel, henchmanId);
             return userService.GetUserHenchman(henchmanId);
         }
 
@@ -124,23 +124,23 @@ namespace EVL.Tests {
         [Fact]
         public void GachaOfAnOwnedHenchmanRaisesItsSkillUpToFive() {
             var userService = NewGame();
-            string abilityName = string.Empty;
-            int synergyLevel = 0;
-            Assert.False(userService.GachaHenchman("Gem", 100, ref abilityName, ref synergyLevel, 3));
+            string skillName = string.Empty;
+            int skillLevel = 0;
+            Assert.False(userService.GachaHenchman("Gem", 100, ref skillName, ref skillLevel, 3));
             Assert.False(userService.IsHenchmanOwned(3));
 
             userService.EarnGem(100);
-            Assert.True(userService.GachaHenchman("Gem", 100, ref abilityName, ref synergyLevel, 3));
+            Assert.True(userService.GachaHenchman("Gem", 100, ref skillName, ref skillLevel, 3));
             Assert.True(userService.IsHenchmanOwned(3));
             Assert.Contains(userService.GetUserHenchman(3), userService.IdleHenchmanList);
             Assert.Equal(0, userService.UserData.UserGem);
 
             userService.SetLanguage("EN");
             for (int i = 0; i < 5; i++) {
-                userService.GachaHenchman(string.Empty, 0, ref abilityName, ref synergyLevel, 3);
+                userService.GachaHenchman(string.Empty, 0, ref skillName, ref skillLevel, 3);
             }
-            Assert.Equal("Iron Fist", abilityName);
-            Assert.Equal(5, synergyLevel);
+            Assert.Equal("Iron Fist", skillName);
+            Assert.Equal(5, skillLevel);
             Assert.Equal(5, userService.GetUserHenchman(3).SkillLevel);
         }
 

@@ -199,8 +199,8 @@ namespace EVL.Services {
         }
 
         #region Finger Down
-        public void UpdateFingerDown(bool flag){
-            _fingerDown = flag;
+        public void UpdateFingerDown(bool fingerDown){
+            _fingerDown = fingerDown;
         }
         #endregion
 
@@ -649,8 +649,8 @@ namespace EVL.Services {
         /// <summary>
         /// The skill of each active henchman raises, by its amount in percent, the henchmen of its
         /// class up to its rank (the skill's name says what it raises). The per-henchman
-        /// dictionaries hold these skills; of each group pair the underscored field is the
-        /// decoration part and the plain one the buff part, and the modifiers read the sum.
+        /// dictionaries hold these skills; nothing sets either field of a group pair, and the
+        /// modifiers read their sum.
         /// </summary>
         private void RefreshHenchmanSkill() {
             lock (_buffLock) {
@@ -805,7 +805,7 @@ namespace EVL.Services {
         /// owned raises its skill level instead, up to 5, and the refs return its skill's name and
         /// the new level.
         /// </summary>
-        public bool GachaHenchman(string currencyType, long cost, ref string abilityName, ref int synergyLevel, int henchmanId) {
+        public bool GachaHenchman(string currencyType, long cost, ref string skillName, ref int skillLevel, int henchmanId) {
             lock (_henchmanLock) {
                 var userHenchman = GetUserHenchman(henchmanId);
                 if (userHenchman == null || (currencyType != string.Empty && !SpendCurrency(currencyType, cost))) {
@@ -813,8 +813,8 @@ namespace EVL.Services {
                 }
                 if (userHenchman.IsOwned) {
                     userHenchman.SkillLevel = System.Math.Min(5, userHenchman.SkillLevel + 1);
-                    abilityName = GetHenchmanText("HenchmanSkillName", henchmanId);
-                    synergyLevel = userHenchman.SkillLevel;
+                    skillName = GetHenchmanText("HenchmanSkillName", henchmanId);
+                    skillLevel = userHenchman.SkillLevel;
                 } else {
                     userHenchman.Level = 1;
                     userHenchman.EarnCoinRemainTime = userHenchman.Henchman.EarnCoinPeriod;

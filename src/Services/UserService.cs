@@ -197,7 +197,7 @@ namespace EVL.Services
         #region scheduleNotification
         private List<ScheduleNotification> _ScheduleNotificationList;
         private ScheduleNotification _scheduleNotification;
-        private bool _adsEabled;
+        private bool _adsEnabled;
         #endregion
 
         #region mail
@@ -307,7 +307,7 @@ namespace EVL.Services
         #endregion
 
         #region gameProgress
-        private object gameProgressLock = new object();
+        private object _gameProgressLock = new object();
         /// <summary>
         /// These timestamps are floats. Their resolution drops as the values grow, so comparisons
         /// against small intervals get coarser over very long sessions.

@@ -10,9 +10,9 @@ namespace EVL.Views
         /// <summary>
         /// A skill name is given only when the henchman was owned already and its skill rose.
         /// </summary>
-        public void Init(UserHenchman userHenchman, string abilityName, int synergyLevel)
+        public void Init(UserHenchman userHenchman, string skillName, int skillLevel)
         {
-            Init(userHenchman, !string.IsNullOrEmpty(abilityName), abilityName, synergyLevel);
+            Init(userHenchman, !string.IsNullOrEmpty(skillName), skillName, skillLevel);
         }
     }
 }

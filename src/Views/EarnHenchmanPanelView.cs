@@ -16,17 +16,17 @@ namespace EVL.Views
         public Text SkillText;
 
         private bool _skillRaised;
-        private string _abilityName;
-        private int _synergyLevel;
+        private string _skillName;
+        private int _skillLevel;
 
         public UserHenchman UserHenchman { get; set; }
 
-        public void Init(UserHenchman userHenchman, bool skillRaised, string abilityName, int synergyLevel)
+        public void Init(UserHenchman userHenchman, bool skillRaised, string skillName, int skillLevel)
         {
             UserHenchman = userHenchman;
             _skillRaised = skillRaised;
-            _abilityName = abilityName;
-            _synergyLevel = synergyLevel;
+            _skillName = skillName;
+            _skillLevel = skillLevel;
             HenchmanHead.sprite = ViewManager.GetHeadSprite(UserHenchman.Henchman);
             HenchmanBody.sprite = ViewManager.GetBodySprite(UserHenchman.Henchman);
             CommonUIFunction.AdjustCharacterHead(HenchmanHead, 2f);
@@ -39,7 +39,7 @@ namespace EVL.Views
         public override void RefreshLanguage()
         {
             HenchmanNameText.text = UserService.GetHenchmanText("Name", UserHenchman.HenchmanId);
-            SkillText.text = _abilityName + " " + UserService.GetUIText("LevelText") + " " + _synergyLevel;
+            SkillText.text = _skillName + " " + UserService.GetUIText("LevelText") + " " + _skillLevel;
             base.RefreshLanguage();
         }
     }

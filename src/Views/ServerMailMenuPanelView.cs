@@ -205,18 +205,18 @@ namespace EVL.Views
                     break;
 
                 // For a character reward, RewardValue carries the character id, and the value is
-                // cast to int. The grant call fills in abilityName and synergyLevel through ref,
+                // cast to int. The grant call fills in skillName and skillLevel through ref,
                 // and those values are then shown on the overlay.
                 case "trader":
-                    string abilityName = string.Empty;
-                    int synergyLevel = 0;
-                    UserService.GachaHenchman( string.Empty, 0, ref abilityName, ref synergyLevel, (int)mailRewardInfo.RewardValue );
+                    string skillName = string.Empty;
+                    int skillLevel = 0;
+                    UserService.GachaHenchman( string.Empty, 0, ref skillName, ref skillLevel, (int)mailRewardInfo.RewardValue );
 
                     // The character is looked up after the grant so the overlay shows its updated
                     // state.
                     UserHenchman userHenchman = UserService.GetUserHenchman( (int)mailRewardInfo.RewardValue );
                     ViewManager.EarnHenchmanOverlayView.Show();
-                    ViewManager.EarnHenchmanOverlayView.Init( userHenchman, abilityName, synergyLevel );
+                    ViewManager.EarnHenchmanOverlayView.Init( userHenchman, skillName, skillLevel );
                     break;
             }
         }
