@@ -23,11 +23,11 @@ namespace EVL.Views
 
         public Text CostText;
 
-        public void Init(StoreProduct storeProduct, bool showBestvalue)
+        public void Init(StoreProduct storeProduct, bool showBestValue)
         {
             StoreProduct = storeProduct;
             NameText.text = UserService.GetOtherText("StoreProductName", storeProduct.StoreProductId);
-            BestValueIcon.SetActive(showBestvalue);
+            BestValueIcon.SetActive(showBestValue);
             ProductIcon.sprite = ViewManager.IconAtlas.GetSprite(storeProduct.Icon);
             // The price is shown as a fixed USD label built from PurchaseCost, not a
             // store-localised price.

@@ -34,8 +34,7 @@ namespace EVL.Views {
             this.Decoration = decoration;
             this.DecorationNameText.text = UserService.GetOtherText("DecorationName", this.Decoration.DecorationId);
             Sprite sprite;
-            string decorationType = decoration.DecorationType;
-            if (decorationType == "BossSpot")
+            if (decoration.DecorationType == "BossSpot")
             {
                 sprite = ViewManager.DecorationAtlas.GetSprite(this.Decoration.Image);
                 // Boss spot images may exist only under a "_chair" suffix, so that name is tried
@@ -48,23 +47,20 @@ namespace EVL.Views {
             }
             // Fits the sprite into a 38 by 38 box.
             RectTransformExtensions.SetSize(this.DecorationImage.GetComponent<RectTransform>(), Converters.GetSpriteResize(this.DecorationImage.sprite, 38f, 38f));
-            Image buyCurrencyIcon = this.BuyCurrencyIcon;
             sprite = ViewManager.UIAtlas.GetSprite("icon_" + decoration.CurrencyType.ToLower());
             this.DiscountCurrencyIcon.sprite = sprite;
-            buyCurrencyIcon.sprite = sprite;
-            Text buyCurrencyText = this.BuyCurrencyText;
-            // Both price labels get the same discounted price text; the variable is reused only to
-            // hold that string.
-            decorationType = Converters.ShortenNumberText(UserService.GetDecorationDiscountPrice(this.Decoration));
-            this.DiscountCurrencyText.text = decorationType;
-            buyCurrencyText.text = decorationType;
+            this.BuyCurrencyIcon.sprite = sprite;
+            // Both price labels get the same discounted price text.
+            string discountPriceText = Converters.ShortenNumberText(UserService.GetDecorationDiscountPrice(this.Decoration));
+            this.DiscountCurrencyText.text = discountPriceText;
+            this.BuyCurrencyText.text = discountPriceText;
             this.DialogText.text = UserService.GetOtherText("DecorationSalesmanDialog", this.Decoration.DecorationId);
             // Discount stores the price factor, so a factor of 0.7 is shown as "30%" off.
             this.DiscountText.text = Converters.FloatText((1f - UserService.UserSalesman.Discount) * 100f) + "%";
             this.InvokeCommitDatabase();
             // Runs every frame so the buy button greys or un-greys as the coin balance changes;
             // gem offers are never greyed.
-            UpdateManager.AddUpdateJob(base.gameObject, new EVL.Managers.UpdateManager.Job(this.UpdateButtonBackground));
+            UpdateManager.AddUpdateJob(base.gameObject, this.UpdateButtonBackground);
             this.UpdateButtonBackground();
             this.RefreshLanguage();
         }

@@ -20,8 +20,7 @@ namespace EVL.Views
     public class ServerMailMenuPanelView : BasePanelView
     {
         /// <summary>
-        /// Used only for the "count / max" label. The shown code applies no limit to how many rows
-        /// are created.
+        /// Used only for the "count / max" label. No limit is applied to how many rows are created.
         /// </summary>
         public const int MAX_MAIL_COUNT = 30;
 
@@ -113,10 +112,10 @@ namespace EVL.Views
             }
             else
             {
-                var gameObject = UnityEngine.GameObject.Instantiate( ServerMailElementPrefab );
-                gameObject.transform.localScale = Vector3.one;
-                var milestoneView = gameObject.GetComponent<ServerMailElementView>();
-                return milestoneView;
+                var newElement = GameObject.Instantiate( ServerMailElementPrefab );
+                newElement.transform.localScale = Vector3.one;
+                var elementView = newElement.GetComponent<ServerMailElementView>();
+                return elementView;
             }
         }
 
@@ -128,17 +127,15 @@ namespace EVL.Views
         public void CollectMail( ServerMailElementView view )
         {
             ViewManager.ShowLoadingText( true );
-            Melsatra.MailService.MailService.Instance.RemoveMail( view.MailInfo.MailId, delegate ( MailInfo mailInfo )
+            MailService.Instance.RemoveMail( view.MailInfo.MailId, delegate ( MailInfo mailInfo )
             {
                 if ( mailInfo != null )
                 {
-                    MailRewardInfo mailRewardInfo = null;
                     // Only the first reward is granted, matching the single reward the row
                     // displays. A mail with no rewards is still removed and its row recycled.
                     if ( mailInfo.RewardList.Count > 0 )
                     {
-                        mailRewardInfo = mailInfo.RewardList[ 0 ];
-                        CollectMailReward( mailRewardInfo );
+                        CollectMailReward( mailInfo.RewardList[ 0 ] );
                     }
 
                     // The row is returned to the pool before it is taken out of List, and the

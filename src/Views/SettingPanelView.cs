@@ -49,7 +49,7 @@ namespace EVL.Views
         bool _notificationEnabled;
         int _resetCount;
 
-        EVL.Services.AdColonyService _AdcolonyService;
+        AdColonyService _AdColonyService;
 
         public void Init()
         {
@@ -269,7 +269,7 @@ namespace EVL.Views
             }
             else
             {
-                var iapService = Melsatra.SC.Resolve<IAPService>();
+                var iapService = SC.Resolve<IAPService>();
                 iapService.Restore( delegate ( bool success )
                 {
                     if ( success )
@@ -511,32 +511,32 @@ namespace EVL.Views
         /// </summary>
         public void OnCheatAdColonyConfig()
         {
-            if ( _AdcolonyService == null )
+            if ( _AdColonyService == null )
             {
-                Melsatra.SC.TryResolve( out _AdcolonyService );
+                SC.TryResolve( out _AdColonyService );
             }
 
-            _AdcolonyService.Configure();
+            _AdColonyService.Configure();
         }
 
         public void OnCheatAdColonyRequest()
         {
-            if ( _AdcolonyService == null )
+            if ( _AdColonyService == null )
             {
-                Melsatra.SC.TryResolve( out _AdcolonyService );
+                SC.TryResolve( out _AdColonyService );
             }
 
-            _AdcolonyService.RequestAd();
+            _AdColonyService.RequestAd();
         }
 
         public void OnCheatAdColonyPlay()
         {
-            if ( _AdcolonyService == null )
+            if ( _AdColonyService == null )
             {
-                Melsatra.SC.TryResolve( out _AdcolonyService );
+                SC.TryResolve( out _AdColonyService );
             }
 
-            _AdcolonyService.PlayVideo();
+            _AdColonyService.PlayVideo();
         }
 
         public override void Close( bool transition = true )
