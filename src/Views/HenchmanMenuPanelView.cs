@@ -117,7 +117,7 @@ namespace EVL.Views
         {
             head.sprite = ViewManager.GetHeadSprite(henchman);
             body.sprite = ViewManager.GetBodySprite(henchman);
-            // The factor 2 is passed to both adjustments so head and body scale together.
+            // Head and body both stand 2 above the portrait's centre.
             CommonUIFunction.AdjustCharacterHead(head, 2f);
             CommonUIFunction.AdjustCharacterBody(body, 2f);
         }

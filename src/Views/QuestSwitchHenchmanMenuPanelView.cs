@@ -18,51 +18,51 @@ namespace EVL.Views {
         public List<QuestSwitchHenchmanElementView> List = new List<QuestSwitchHenchmanElementView>();
         public void Init(UserQuestSlot userQuestSlot)
         {
-            int num = 0;
-            foreach (UserHenchman current in from x in UserService.UserHenchmanDict.Values
+            int siblingIndex = 0;
+            foreach (UserHenchman userHenchman in from x in UserService.UserHenchmanDict.Values
                                              where x.IsOwned
                                              orderby UserService.GetActiveAccuracy(x, true) descending
                                              select x)
             {
                 // Rows are matched by henchman id, so each worker has at most one row however
                 // often the panel is opened.
-                QuestSwitchHenchmanElementView questSwitchHenchmanElementView = this.List.FirstOrDefault((QuestSwitchHenchmanElementView x) => x.UserHenchman.HenchmanId == current.HenchmanId);
+                QuestSwitchHenchmanElementView questSwitchHenchmanElementView = this.List.FirstOrDefault((QuestSwitchHenchmanElementView x) => x.UserHenchman.HenchmanId == userHenchman.HenchmanId);
                 if (questSwitchHenchmanElementView == null)
                 {
-                    questSwitchHenchmanElementView = this.CreateElementView(current, userQuestSlot);
+                    questSwitchHenchmanElementView = this.CreateElementView(userHenchman, userQuestSlot);
                     this.List.Add(questSwitchHenchmanElementView);
                 }
                 else
                 {
-                    questSwitchHenchmanElementView.Init(current, userQuestSlot);
+                    questSwitchHenchmanElementView.Init(userHenchman, userQuestSlot);
                 }
                 // Sibling order follows the sorted order, so reused rows are re-sorted when
                 // accuracies have changed since the last opening.
-                questSwitchHenchmanElementView.transform.SetSiblingIndex(num);
-                num++;
+                questSwitchHenchmanElementView.transform.SetSiblingIndex(siblingIndex);
+                siblingIndex++;
             }
-            RectTransform component = base.GetComponentInChildren<VerticalLayoutGroup>().GetComponent<RectTransform>();
+            RectTransform rectTransform = base.GetComponentInChildren<VerticalLayoutGroup>().GetComponent<RectTransform>();
             // Scrolls the list back to the top on each opening.
-            component.anchoredPosition = new Vector2(component.anchoredPosition.x, 0f);
+            rectTransform.anchoredPosition = new Vector2(rectTransform.anchoredPosition.x, 0f);
             // The job keeps every row's accuracy text live while the panel is visible.
-            UpdateManager.AddUpdateJob(base.gameObject, new UpdateManager.Job(this.UpdateInfo));
+            UpdateManager.AddUpdateJob(base.gameObject, this.UpdateInfo);
             this.RefreshLanguage();
         }
         public void UpdateInfo()
         {
-            foreach (QuestSwitchHenchmanElementView current in this.List)
+            foreach (QuestSwitchHenchmanElementView view in this.List)
             {
-                current.UpdateHenchmanInfo();
+                view.UpdateHenchmanInfo();
             }
         }
         public QuestSwitchHenchmanElementView CreateElementView(UserHenchman userHenchman, UserQuestSlot userQuestSlot)
         {
-            GameObject gameObject = UnityEngine.Object.Instantiate(this.QuestSwitchHenchmanElementPrefab);
-            gameObject.transform.SetParent(this.QuestSwitchHenchmanElementGrid.transform);
-            gameObject.transform.localScale = Vector3.one;
-            QuestSwitchHenchmanElementView component = gameObject.GetComponent<QuestSwitchHenchmanElementView>();
-            component.Init(userHenchman, userQuestSlot);
-            return component;
+            GameObject newElementObject = Instantiate(this.QuestSwitchHenchmanElementPrefab);
+            newElementObject.transform.SetParent(this.QuestSwitchHenchmanElementGrid.transform);
+            newElementObject.transform.localScale = Vector3.one;
+            QuestSwitchHenchmanElementView elementView = newElementObject.GetComponent<QuestSwitchHenchmanElementView>();
+            elementView.Init(userHenchman, userQuestSlot);
+            return elementView;
         }
         /// <summary>
         /// Only drops the row from the list; its GameObject stays under the grid.
@@ -75,17 +75,17 @@ namespace EVL.Views {
         {
             // Row subscriptions are released before closing so hidden rows stop reacting to model
             // changes.
-            foreach (QuestSwitchHenchmanElementView current in this.List)
+            foreach (QuestSwitchHenchmanElementView view in this.List)
             {
-                current.ClearDisposables();
+                view.ClearDisposables();
             }
             base.Close(transition);
         }
         public override void RefreshLanguage()
         {
-            foreach (QuestSwitchHenchmanElementView current in this.List)
+            foreach (QuestSwitchHenchmanElementView view in this.List)
             {
-                current.RefreshLanguage();
+                view.RefreshLanguage();
             }
             base.RefreshLanguage();
         }

@@ -48,10 +48,10 @@ namespace EVL.Views {
             if (this.UserQuestSlot != null)
             {
                 // The slot is optional; without one, completion is judged only from the task data.
-                this.AddDisposable(PropertyWeakSubscription.Subscribe(this.UserQuestSlot, () => this.UserQuestSlot.ActionType, new Action(this.UpdateTaskCompleted)));
+                this.AddDisposable(PropertyWeakSubscription.Subscribe(this.UserQuestSlot, () => this.UserQuestSlot.ActionType, this.UpdateTaskCompleted));
             }
-            this.AddDisposable(PropertyWeakSubscription.Subscribe(this.UserQuestTask, () => this.UserQuestTask.QuestTaskId, new Action(this.OnQuestTaskIdChanged)));
-            this.AddDisposable(PropertyWeakSubscription.Subscribe(this.UserQuestTask, () => this.UserQuestTask.Value, new Action(this.UpdateTaskCompleted)));
+            this.AddDisposable(PropertyWeakSubscription.Subscribe(this.UserQuestTask, () => this.UserQuestTask.QuestTaskId, this.OnQuestTaskIdChanged));
+            this.AddDisposable(PropertyWeakSubscription.Subscribe(this.UserQuestTask, () => this.UserQuestTask.Value, this.UpdateTaskCompleted));
             // The two direct calls draw the initial state, since subscriptions fire only on later
             // changes.
             this.OnQuestTaskIdChanged();
@@ -71,19 +71,19 @@ namespace EVL.Views {
                     case "HaveStock":
                         {
                             Sprite sprite = ViewManager.IconAtlas.GetSprite(UserService.GetPlayerInvestment((int) this.UserQuestTask.QuestTask.ReferenceValue).Icon);
-                            this.QuestTaskIcon.sprite = ViewManager.IconAtlas.GetSprite(UserService.GetPlayerInvestment((int) this.UserQuestTask.QuestTask.ReferenceValue).Icon);
+                            this.QuestTaskIcon.sprite = sprite;
                             break;
                         }
                     case "HaveDecoration":
                         {
-                            Sprite sprite2 = ViewManager.DecorationAtlas.GetSprite(UserService.GetDecoration((int) this.UserQuestTask.QuestTask.ReferenceValue).Image);
-                            if (sprite2 == null)
+                            Sprite decorationSprite = ViewManager.DecorationAtlas.GetSprite(UserService.GetDecoration((int) this.UserQuestTask.QuestTask.ReferenceValue).Image);
+                            if (decorationSprite == null)
                             {
                                 // Some decoration images exist only under a "_chair" suffix, so
                                 // that name is tried when the plain one is missing.
-                                sprite2 = ViewManager.DecorationAtlas.GetSprite(UserService.GetDecoration((int) this.UserQuestTask.QuestTask.ReferenceValue).Image + "_chair");
+                                decorationSprite = ViewManager.DecorationAtlas.GetSprite(UserService.GetDecoration((int) this.UserQuestTask.QuestTask.ReferenceValue).Image + "_chair");
                             }
-                            this.QuestTaskIcon.sprite = sprite2;
+                            this.QuestTaskIcon.sprite = decorationSprite;
                             break;
                         }
                     case "HaveHenchman":
@@ -93,9 +93,8 @@ namespace EVL.Views {
                         this.QuestTaskIcon.sprite = ViewManager.IconAtlas.GetSprite(this.QuestTaskType.Icon);
                         break;
                 }
-                // Only typed tasks substitute a name for [NAME]; every other type fills [VALUE]
-                // with the target amount.
-                taskType = this.UserQuestTask.QuestTask.TaskType;
+                // Tasks about one henchman, decoration, stock or resource put its name in [NAME];
+                // every other type fills [VALUE] with the target amount.
                 switch (taskType)
                 {
                     case "HaveHenchman":
@@ -127,8 +126,7 @@ namespace EVL.Views {
                 }
                 else
                 {
-                    string taskType = this.UserQuestTask.QuestTask.TaskType;
-                    switch (taskType)
+                    switch (this.UserQuestTask.QuestTask.TaskType)
                     {
                         case "GiveResource":
                         case "HaveStock":

@@ -55,11 +55,11 @@ namespace EVL.Views
 			{
 				this.SkillIcon.sprite = ViewManager.IconAtlas.GetSprite(this.UserHenchman.HenchmanSkill.Icon);
 				this.SkillNameText.text = UserService.GetUIText("HenchmanDetailPanelText1") + " " + UserService.GetHenchmanText("HenchmanSkillName", this.UserHenchman.HenchmanId);
-				string text = UserService.GetOtherText("HenchmanSkillDescription", this.UserHenchman.HenchmanSkill.HenchmanSkillId);
-				text = text.Replace("[AMOUNT]", this.UserHenchman.HenchmanSkillLevel.Amount.ToString());
-				text = text.Replace("[CLASS]", this.UserHenchman.Henchman.HenchmanType);
-				text = text.Replace("[RANK]", this.UserHenchman.Henchman.Rank.ToString());
-				this.SkillDescriptionText.text = text;
+				string skillDescription = UserService.GetOtherText("HenchmanSkillDescription", this.UserHenchman.HenchmanSkill.HenchmanSkillId);
+				skillDescription = skillDescription.Replace("[AMOUNT]", this.UserHenchman.HenchmanSkillLevel.Amount.ToString());
+				skillDescription = skillDescription.Replace("[CLASS]", this.UserHenchman.Henchman.HenchmanType);
+				skillDescription = skillDescription.Replace("[RANK]", this.UserHenchman.Henchman.Rank.ToString());
+				this.SkillDescriptionText.text = skillDescription;
 			}
 			// Earnings per period are scaled to per minute: 50 coins every 10 seconds gives 5 per
 			// second, shown as 300/min.
@@ -89,11 +89,11 @@ namespace EVL.Views
 				// The panel closes (unpausing) before the hire is made, and the result panel opens
 				// only afterwards.
 				this.Close(true);
-				string str = string.Empty;
-				int num = 0;
+				string skillName = string.Empty;
+				int skillLevel = 0;
 				// The gacha call with a fixed henchman id both charges the gems and grants that
-				// worker; its out values are not used here.
-				UserService.GachaHenchman("Gem", this.UserHenchman.Henchman.RecommendGem, ref str, ref num, this.UserHenchman.Henchman.HenchmanId);
+				// worker; the skill name and level it returns are not used here.
+				UserService.GachaHenchman("Gem", this.UserHenchman.Henchman.RecommendGem, ref skillName, ref skillLevel, this.UserHenchman.Henchman.HenchmanId);
 				ViewManager.EarnHenchmanPanelView.Show();
 				ViewManager.EarnHenchmanPanelView.Init(this.UserHenchman, false, string.Empty, 0);
 				return;
