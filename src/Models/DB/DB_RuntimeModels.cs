@@ -92,8 +92,8 @@ namespace EVL.Models.DB
   }
 
   /// <summary>
-  /// The class name says upgrade, but it maps to the table "player_skill_level". Renaming either
-  /// the class or the attribute leaves the table name as the one written here.
+  /// The class name says upgrade, but it maps to the table "player_skill_level": the table name
+  /// is the one written here, whatever the class is named.
   /// </summary>
   [Table("player_skill_level")]
   public class PlayerSkillUpgrade : IDataAccessObject

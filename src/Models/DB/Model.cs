@@ -120,7 +120,7 @@ namespace EVL.Models.DB
 		}
 
 		/// <summary>
-		/// Rows are referenced by id from PrerequisiteQuestId here and in Decoration, so ids of
+		/// Rows are referenced by id from the quest tasks and the player's quest slots, so ids of
 		/// existing rows must stay stable across database updates.
 		/// </summary>
 		[AutoIncrement][Column("dynamic_quest_id")][PrimaryKey]
