@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace EVL.Tests {
     /// <summary>
-    /// Plays the game in the host's scene: a save folder, made beforehand with a state when a job
+    /// Plays the game in the host's scene: a save folder, made beforehand with a state when a test
     /// needs one, a start through ProjectRoot, and the host's commands.
     /// </summary>
     public static class Game {

@@ -13,7 +13,7 @@ namespace EVL.Tests {
     [Collection("Save")]
     public class StartTests {
         [Fact]
-        public void NewSaveIsMadeFromTheScriptWithTheConfigTheJobsNeed() {
+        public void NewSaveIsMadeFromTheScriptWithTheConfigTheGameNeeds() {
             var saveFolder = Game.NewSave();
             var userService = Game.Start(saveFolder);
 

@@ -8,7 +8,7 @@ using Xunit;
 namespace EVL.Tests {
     // The boss, the menu bar, the investments, the player's rules and the save that lasts.
     [Collection("Save")]
-    public class JobsPlayerTests {
+    public class PlayerTests {
         private const string AllFinished = "UPDATE user_tutorial SET action_type = 'Finished'";
         private const string Down = "tap LimitTapButton OnPointerDown", Up = "tap LimitTapButton OnPointerUp";
 

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace EVL.Tests {
     [Collection("Save")]
-    public class JobsHenchmanTests {
+    public class HenchmanTests {
         private const string Tutorial = "UPDATE user_tutorial SET action_type = ";
         private const string Owned = "UPDATE user_henchman SET is_owned = 1 WHERE henchman_id IN (1, 2, 4, 5)";
         private const string Gems = "SELECT user_gem FROM user_data";

@@ -12,7 +12,7 @@ namespace EVL.Tests {
     /// Start and loading, the first run, the settings, the cloud save, the alert and the quit panel.
     /// </summary>
     [Collection("Save")]
-    public class JobsStartTests {
+    public class StartAndSettingsTests {
         private const string Inited = "UPDATE user_data SET inited = 1";
 
         // The scene's first frame only, so the loading screen is still up.
@@ -115,7 +115,7 @@ namespace EVL.Tests {
         public void DebugButtonsGrantUnlockAndResetTheGameOnTheSecondTap() {
             EVLApplicationDetails.CurrentDetails.EnableCheat = true;
             try {
-                var userService = Game.StartInited("UPDATE user_data SET user_coin = 5");
+                Game.StartInited("UPDATE user_data SET user_coin = 5");
                 var saveFolder = Application.persistentDataPath;
                 Assert.Equal("", Game.Run("tap HUDView OnSettingButtonClick", "tap SettingPanelView OnResetCurrencyButtonClick",
                     "tap SettingPanelView OnEarnCurrencyButtonClick", "tap SettingPanelView OnEarnPhaseTokenButtonClick",

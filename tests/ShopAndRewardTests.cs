@@ -9,7 +9,7 @@ using DB = EVL.Models.DB;
 
 namespace EVL.Tests {
     [Collection("Save")]
-    public class JobsShopTests {
+    public class ShopAndRewardTests {
         private static List<T> Rows<T>() where T : new() {
             return IDataAccessObjectExtensionMethods.Connection.Table<T>().ToList();
         }
