@@ -334,7 +334,7 @@ namespace EVL.Views
 
         string EscapeURL( string url )
         {
-            return WWW.EscapeURL( url ).Replace( "+", "%20" ); ;
+            return WWW.EscapeURL( url ).Replace( "+", "%20" );
         }
 
         public void OnLanguageButtonClick()
