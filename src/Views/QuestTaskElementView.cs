@@ -70,8 +70,7 @@ namespace EVL.Views {
                     case "GiveResource":
                     case "HaveStock":
                         {
-                            Sprite sprite = ViewManager.IconAtlas.GetSprite(UserService.GetPlayerInvestment((int) this.UserQuestTask.QuestTask.ReferenceValue).Icon);
-                            this.QuestTaskIcon.sprite = sprite;
+                            this.QuestTaskIcon.sprite = ViewManager.IconAtlas.GetSprite(UserService.GetPlayerInvestment((int) this.UserQuestTask.QuestTask.ReferenceValue).Icon);
                             break;
                         }
                     case "HaveDecoration":
